@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using Aspose.Email;
 using Aspose.Email.Storage.Mbox;
 using Microsoft.Win32;
-using UseOffice;
-using QuadeRio.Properties;
 
 namespace QuadeRio
 {
@@ -72,12 +70,6 @@ namespace QuadeRio
 								// text.
 								fileStream.Seek(num, SeekOrigin.Begin);
 								int num3 = (int)(position - num);
-								// Only the first 1000 bytes of each span are checked. For example,
-								// a span from 0 to 4200 reads bytes 0 to 999.
-								if (num3 > 1000)
-								{
-									num3 = 1000;
-								}
 								array = binaryReader.ReadBytes(num3);
 								num = position;
 								if (array != null)
@@ -192,6 +184,54 @@ namespace QuadeRio
 			{
 			}
 			return false;
+		}
+
+		/// <summary>
+		/// Drops the characters a folder name cannot hold, so a label can name a sub-folder. A '/'
+		/// stays: AddNodesToTreeView nests the label at it.
+		/// </summary>
+		private void SanitizeFileName(ref string fileName)
+		{
+			foreach (char c in "\\:*?\"<>|\r\n\t")
+			{
+				fileName = fileName.Replace(c.ToString(), "");
+			}
+			fileName = fileName.Trim();
+		}
+
+		private void AddSubFolderNode(TreeNode treeNode, string fileName)
+		{
+			this.AddNodesToTreeView(treeNode, fileName);
+		}
+
+		/// <summary>
+		/// Shows how many messages of the named file have been scanned.
+		/// </summary>
+		private void SetMessages(int count, string fileName)
+		{
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new Action<int, string>(this.SetMessages), count, fileName);
+				return;
+			}
+			this.m_ScannedLabel.Text = fileName + ": " + count.ToString();
+			this.m_ScannedLabel.Visible = true;
+		}
+
+		private void SetMessages()
+		{
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new Action(this.SetMessages));
+				return;
+			}
+			this.m_ScannedLabel.Text = string.Empty;
+			this.m_ScannedLabel.Visible = false;
+		}
+
+		private void DisplayProgress(string fileName, int count)
+		{
+			this.UpdateProgress(fileName, count);
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -12,6 +13,17 @@ namespace QuadeRio
 {
     public partial class Wizard : Form
     {
+        // The file or folder the reading thread works on, and what it found there.
+        private string CurrFile = string.Empty;
+        private string Email_To = string.Empty;
+        private bool IsVCFFile = false;
+        private bool IsDirect_Outlook = false;
+        private List<string> lstFiles = new List<string>();
+        private List<int> lstIndexesOfFiles = new List<int>();
+
+        delegate void ClearDGDelegate();
+        delegate void UpdateProgressDelegate(string strFileName, int counter);
+
         //Interpret MBOX Files to fill DataGridView - Inbox Screen
         private void Interpret_File()
         {
@@ -503,15 +515,6 @@ namespace QuadeRio
                                             }
                                         }
 
-                                        else
-                                        {
-                                            if (_content.IndexOf("Delivered-To: ", 0) != -1)
-                                            {
-                                                isImproper = false;
-                                                break;
-                                            }
-                                        }
-
 
                                         // Only these two spellings of the Gmail Important label
                                         // are matched; any other casing leaves the flag off.
@@ -597,7 +600,7 @@ namespace QuadeRio
                                 // counterpo restarts at 0 for each file, so it counts cards within
                                 // the current file while serial keeps counting across the folder.
                                 int counterpo = 0;
-                                path = Files[lkjh];
+                                path = Files[lkjh].Replace('/', '\\');
 
                                 // Card parsing below follows the same steps and joining rules as
                                 // the single-file branch.
@@ -920,6 +923,107 @@ namespace QuadeRio
 
         }
 
+        #region Grid and progress, called from the reading thread
 
+        // Adds one message row: its serial, subject and attachment mark.
+        private void AddNewDG(InBoxClass obj, int counter)
+        {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new AddInBoxItemDelegate(AddNewDG), new object[] { obj, counter });
+                return;
+            }
+            if (!SelectedDataGridView.Columns.Contains("Message ID"))
+            {
+                SelectedDataGridView.Columns.Add("Message ID", "Message ID");
+                SelectedDataGridView.Columns.Add("Subject", "Subject");
+                SelectedDataGridView.Columns.Add("Attachment", "Attachment");
+                SelectedDataGridView.Columns["Subject"].Width = 380;
+            }
+            SelectedDataGridView.Rows.Add(obj.Serial, obj.Subject, obj.Att);
+        }
+
+        private void ClearDG()
+        {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new ClearDGDelegate(ClearDG));
+                return;
+            }
+            SelectedDataGridView.Rows.Clear();
+        }
+
+        // Adds one contact row to the columns MakeContactDatatable made.
+        private void UpdateContactList(ContactsClass obj, int counter)
+        {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new AddContactItemDelegate(UpdateContactList), new object[] { obj, counter });
+                return;
+            }
+            if (!SelectedDataGridView.Columns.Contains("DisplayName"))
+                MakeContactDatatable();
+            int iRow = SelectedDataGridView.Rows.Add();
+            DataGridViewRow row = SelectedDataGridView.Rows[iRow];
+            row.Cells["DisplayName"].Value = obj.FullName;
+            row.Cells["Email"].Value = obj.Email;
+            row.Cells["JobTitle"].Value = obj.JobTitle;
+            row.Cells["Company"].Value = obj.Company;
+            row.Cells["Phone"].Value = obj.MobilePhoneNo.Length > 0 ? obj.MobilePhoneNo : obj.HomePhoneNo;
+            row.Cells["Work Phone 2"].Value = obj.BusinessPhoneNo;
+            row.Cells["Web Page 1"].Value = obj.WebPageAddress;
+            row.Cells["Address"].Value = obj.HomeAddress.Length > 0 ? obj.HomeAddress : obj.BusinessAddress;
+        }
+
+        // Selects the given row once the first one is in.
+        private void UpdateUI(int Index, int No, int iGridRow)
+        {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new UpdateGridRowDelegate(UpdateUI), new object[] { Index, No, iGridRow });
+                return;
+            }
+            if (SelectedDataGridView.Rows.Count > iGridRow)
+                SelectedDataGridView.Rows[iGridRow].Selected = true;
+        }
+
+        // 0 shows the running bar, -1 hides it.
+        private void UpdateProgress(string strFileName, int counter)
+        {
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    this.Invoke(new UpdateProgressDelegate(UpdateProgress), new object[] { strFileName, counter });
+                    return;
+                }
+                pbProgress.Visible = counter != -1;
+            }
+            catch { }
+        }
+
+        // The reading has ended: the stop button goes and the cursor is back.
+        internal void EnableUI()
+        {
+            HideStopButton();
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    this.Invoke(new MethodInvoker(delegate { this.Cursor = Cursors.Default; }));
+                    return;
+                }
+                this.Cursor = Cursors.Default;
+            }
+            catch { }
+        }
+
+        // Joins a folded recipient list into "a,b,c".
+        private void Create_Directory(ref string Str)
+        {
+            Str = Str.Replace(" ", "").Replace("\t", "").Replace("\r", "").Replace("\n", "");
+        }
+
+        #endregion
     }
 }

@@ -18,6 +18,73 @@ namespace QuadeRio
 {
     public partial class Wizard
     {
+        delegate void SETTEXT(int a_index);
+        delegate void SETDATA(int a_index, int MsgID, int rowid);
+
+        #region Preview state
+        private Thread m_MailThread;
+        private Thread m_ConvertThread { get { return c6183613ee0605fc12301cbe81bfefc02; } }
+        private bool m_Convertcomplete = false;
+        private int m_RowIndex = 0;
+        private int m_preRow = -1;
+        private bool m_IsMulti = false;
+        private string m_FilterMails = string.Empty;
+        private string m_TempFileName = string.Empty;
+        private string m_OutputFileLocation { get { return CurrFile; } set { CurrFile = value; } }
+        private MailMessage m_CurrentMessage { get { return c8c610ec522a3f72fac7709ac41e7a4ac; } set { c8c610ec522a3f72fac7709ac41e7a4ac = value; } }
+        private List<string> m_BufferList { get { return c98b2e4072bf92e816bf3560f59625fd1; } }
+        private List<int> m_FileIndex { get { return lstIndexesOfFiles; } }
+        private Label m_ScannedLabel { get { return cc0363fec5030c1d336b923222e4c3efa; } }
+        private Control m_EmailLabel { get { return cd1612d889e2178260f89e019a63df3c2; } }
+        #endregion
+
+        #region Window layout and caption
+        private TreeView m_TreeView { get { return cb6c0979f1221d17573b7f9f4eec42fa3; } }
+        private DataGridView m_DataGridView { get { return c83c17540ddb1b95956466b935e93fffb; } }
+        private DataGridView m_GvPrintList { get { return c83c17540ddb1b95956466b935e93fffb; } }
+        private WebBrowser m_Browser { get { return c20a4d892bc78894b2d2179c46576e4b3; } }
+        private Control m_labelwedth { get { return spcMain.Panel1; } }
+        private Control m_AllPanels { get { return spcRight.Panel2; } }
+        private int m_previouswdt, m_previousleftpanelwdt, m_previouswebwdt, m_prevcoltab, m_prevAllPannelswdt;
+        private int m_prevTabControlwdt, m_prevMainForm, m_prevTabX, m_preTabPanelX;
+        private bool m_blegecy = true;
+        private bool m_IsPrinting = true;
+        private string m_wndow_key = string.Empty;
+        private string m_wndow_caption = string.Empty;
+        private string m_wndow_Caption_Ajax = string.Empty;
+        #endregion
+
+        // Shows the message m_Convert found (or the buffered file) in the preview.
+        private void DisplayMail(int a_index)
+        {
+            show_mail(a_index);
+        }
+
+        // Multi-file rows: message MsgID (0-based) of the file listed at a_index.
+        private void setdata(int a_index, int MsgID, int rowid)
+        {
+            m_OutputFileLocation = lstFiles[a_index];
+            m_preRow = rowid;
+            DisplayClickedMail(MsgID);
+        }
+
+        // Joins a folded sender list into "a,b,c".
+        private void parse_str(ref string Bufferfrom)
+        {
+            Bufferfrom = Bufferfrom.Replace(" ", "").Replace("\t", "").Replace("\r", "").Replace("\n", "");
+        }
+
+        // True when a process the close question ends (text 14627) is running.
+        private bool CheckForAnyApplication()
+        {
+            foreach (System.Diagnostics.Process process in System.Diagnostics.Process.GetProcesses())
+            {
+                if (process.ProcessName.ToLower().Contains(A.c2d380f1e8563c3df441ae73455bc91f6.c19edea372b3fb8b09fa0645010dd2c1b(14627)))
+                    return true;
+            }
+            return false;
+        }
+
         void m_Convert()
         {
             try
@@ -121,9 +188,6 @@ namespace QuadeRio
                                 }
                             }
                         }
-                        else
-                            if (bufferstring.IndexOf("From:", 0) != -1)
-                                AddMailFlag = false;
 
                         // Count only grows for messages that passed the sender filter, so
                         // m_RowIndex is an index among the listed rows, not among all messages in
@@ -208,9 +272,9 @@ namespace QuadeRio
                                                         FileAttributes attr = File.GetAttributes(tempPath);
                                                         if ((attr & FileAttributes.Directory) == FileAttributes.Directory)
                                                         {
-                                                            int i = tempPath.IndexOf("\\", tempPath.Length + 1);
+                                                            int i = tempPath.IndexOf("\\", tempPath.Length - 1);
                                                             if (i == -1)
-                                                                i = tempPath.IndexOf("\\", tempPath.Length);
+                                                                i = tempPath.Length;
                                                             if (i != -1)
                                                             {
                                                                 tempPath = tempPath.Substring(0, i);
@@ -285,9 +349,9 @@ namespace QuadeRio
                                                     FileAttributes attr = File.GetAttributes(tempPath);
                                                     if ((attr & FileAttributes.Directory) == FileAttributes.Directory)
                                                     {
-                                                        int i = tempPath.IndexOf("\\", tempPath.Length + 1);
+                                                        int i = tempPath.IndexOf("\\", tempPath.Length - 1);
                                                         if (i == -1)
-                                                            i = tempPath.IndexOf("\\", tempPath.Length);
+                                                            i = tempPath.Length;
                                                         if (i != -1)
                                                         {
                                                             tempPath = tempPath.Substring(0, i);

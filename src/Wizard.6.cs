@@ -6,13 +6,25 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.Text;
-using UseOffice;
 using iTextSharp.text.pdf;
 
 namespace QuadeRio
 {
 	public partial class Wizard : Form
 	{
+		// Subjects shown so far, saved message files to show instead of a scan, and the
+		// message a scan found.
+		private System.Collections.ArrayList c0c5f091157d695389a5c586f96d6ef46 = new System.Collections.ArrayList();
+		private List<string> c98b2e4072bf92e816bf3560f59625fd1 = new List<string>();
+		private MailMessage c8c610ec522a3f72fac7709ac41e7a4ac = null;
+
+		// Shows the start of a header field's new text.
+		private void feedback(ref TextBox txtField)
+		{
+			txtField.Select(0, 0);
+			txtField.Refresh();
+		}
+
 		private void show_mail(int startAt)
 		{
 			if (c98b2e4072bf92e816bf3560f59625fd1.Count > 0)

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using prinevexComputing;
-using UseOfficeApplication;
 
 using System.Data;
 using System.Data.SqlClient;
@@ -12,33 +10,34 @@ using System.Data.SqlTypes;
 using System.Data.Sql;
 
 
-using ThreadingCla;
 
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 
-using AsposeUtilityApp;
 
-using TaskManagerApp;
 
-using element;
 using NReco.PdfGenerator;
-using XmlUtilityApp;
-using FileCountingApp;
-using ChilkatObjectApp;
 
-using ccOutlookObjectModel;
 
-using UtilityAppForContactEntry;
-using UtilityAppForProgress;
 
-using UtilityAppForEmails;
-using Aspose.Email.Clients.Exchange.WebService.Xml;
 
 namespace QuadeRio
 {
 	public partial class Wizard : Form
 	{
+        #region Main window state
+        private string c0efbf2f885be5645535a7f54ec6cbf97 = string.Empty;   // source folder
+        private System.Threading.Thread c6183613ee0605fc12301cbe81bfefc02;    // worker thread
+        private List<TreeNode> cebafbfdc072bbbbffcbbb3ff3bbf244c = new List<TreeNode>();
+        private List<string> c52c67ec132509b14621b874fb5577128 = new List<string>();
+        private bool c7bb9314eed5f3f95f4a900956aadb39c = false;
+        private string c9be2abcd46e92c8982dd1e9b51dcf749 = string.Empty;
+        private bool ceff6aeb4c514127a924f5e9ff11e5bdf = false;
+        private string ca2cd587b1739ed9e129e2ae04dbf0b99 = string.Empty;
+        private bool c1f21f127eafd9bcff0ad1144169d90a8 = true;              // demo
+        private bool c7ba0cec971c209078aa2204a12f74aba = false;             // professional edition
+        #endregion
+
         private void btnConfirm_Click(object sender, EventArgs e)
         {
             // The worker thread is paused only while the question is open. It is checked again
@@ -71,7 +70,7 @@ namespace QuadeRio
                     cebafbfdc072bbbbffcbbb3ff3bbf244c.Clear();            
                     
                     c7bb9314eed5f3f95f4a900956aadb39c = false;
-                    c0efbf2f885be5645535a7f54ec6cbf97 = c142824f808cc1c27c1bbb45ec4312c3b.SelectedPath;
+                    c0efbf2f885be5645535a7f54ec6cbf97 = c142824f808cc1c27c1bbb45ec4312c3b.SelectedPath.Replace('/', '\\');
                     cacad5e983dc8f5ef8a3c7c937c78ee53.Visible = false;
 
                     //Setting up of tree and initial values
@@ -82,7 +81,7 @@ namespace QuadeRio
                     TreeNode treeNodeMainDirectory = cb6c0979f1221d17573b7f9f4eec42fa3.Nodes.Add(c0efbf2f885be5645535a7f54ec6cbf97, c0efbf2f885be5645535a7f54ec6cbf97, 0, 0);
 
                     
-                    getTreeViewNodes(c142824f808cc1c27c1bbb45ec4312c3b.SelectedPath, treeNodeMainDirectory);
+                    getTreeViewNodes(c0efbf2f885be5645535a7f54ec6cbf97, treeNodeMainDirectory);
 
                     // With nothing found, the previous first-item path and flag keep their values.
                     if (treeNodeMainDirectory.Nodes.Count > 0)
@@ -394,7 +393,7 @@ namespace QuadeRio
 
                 foreach (string fileName in strFiles1)
                 {
-                    strFile = fileName;
+                    strFile = fileName.Replace('/', '\\');
 
 
                     if (strFile.ToLower().EndsWith(".pst") ||
@@ -453,7 +452,7 @@ namespace QuadeRio
 
                 foreach (string fileName in strFiles2)
                 {
-                    strFile = fileName;
+                    strFile = fileName.Replace('/', '\\');
 
                     string strLastFileName = string.Empty;
                     int intIndex = strFile.ToString().LastIndexOf('\\');
@@ -559,6 +558,43 @@ namespace QuadeRio
         {
             LicenseControl();
             
+        }
+
+        private void Wizard_Load(object sender, EventArgs e)
+        {
+            OnSize(sender, e);
+            TrimSoftware_Load();
+        }
+
+        #region Licence
+        // No registration can be made on this copy, so no valid code is found.
+        private bool CheckValidCode()
+        {
+            return false;
+        }
+
+        // Without a valid code the program runs as the demo.
+        private void LicenseControl()
+        {
+            bool blValidCode = CheckValidCode();
+            this.c1f21f127eafd9bcff0ad1144169d90a8 = !blValidCode;
+            this.c7ba0cec971c209078aa2204a12f74aba = blValidCode;
+        }
+        #endregion
+
+        /// <summary>
+        /// The full paths of the ticked nodes, at any depth.
+        /// </summary>
+        private List<string> returnSelectedFilePaths(TreeNodeCollection treeNodes)
+        {
+            List<string> ListSelectedPath = new List<string>();
+            foreach (TreeNode treeNode in treeNodes)
+            {
+                if (treeNode.Checked)
+                    ListSelectedPath.Add(treeNode.FullPath);
+                ListSelectedPath.AddRange(returnSelectedFilePaths(treeNode.Nodes));
+            }
+            return ListSelectedPath;
         }
 
 

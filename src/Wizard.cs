@@ -5,6 +5,17 @@ namespace QuadeRio
 {
 	public partial class Wizard : Form
 	{
+	    delegate void c9de88c7b6ad0b2fb08aa8d7ccad5279b();
+	    delegate void c7b6ba7acfca3cc223a5d33dc894ef672();
+
+	    // The stop flag, set by the stop button and read by the reading loops.
+	    private bool ca56fff1b0d253988fec0f3168e1574a8 = false;
+	    private bool optStop { get { return ca56fff1b0d253988fec0f3168e1574a8; } set { ca56fff1b0d253988fec0f3168e1574a8 = value; } }
+
+	    // The message box caption and the application title, as CheckWindowsVersion sets them.
+	    private string cdda492368cc7598108a7615a075b1650 { get { return m_wndow_caption; } }
+	    private string ce6e8d3c0e4cff88f1d220431a2281a25 { get { return m_wndow_Caption_Ajax; } }
+
 	    /// <summary>
 	    /// Runs on every close attempt. Yes lets the form close after the matching processes are
 	    /// ended; No keeps it open.

@@ -12,6 +12,52 @@ namespace QuadeRio
 {
     public partial class frmMainControl : Form
     {
+        #region Members :: Readers
+        // The number each job hands to the readers picks what is written.
+        enum INT_SAVING
+        {
+            INT_SAVING_PST = 0,
+            INT_SAVING_MSG = 1,
+            INT_SAVING_EML = 2,
+            INT_SAVING_HTML = 3,
+            INT_SAVING_MBOX = 4,
+            INT_SAVING_PDF_WITH_ATTACH = 5,
+            INT_SAVING_PRINTER = 6,
+            INT_SAVING_WORD = 7,
+            INT_SAVING_RTF = 8,
+            INT_SAVING_STATEMENT = 9
+        }
+
+        // The sub-type of an output (MHT beside HTML, EMLX beside EML); the other readers call it
+        // iSavingTypeToUse and iTargetLanguageIndex.
+        int iSavingSubType = 0;
+
+        MboxrdStorageWriter PstWriter { get { return writer; } set { writer = value; } }
+        SautinSoft.UseOffice oTools { get { return useOffice; } set { useOffice = value; } }
+        bool blnProcess_StopOperation { get { return blStop; } set { blStop = value; } }
+
+        private string Email_FileName(MailMessage mailMessage, int mailNumber)
+        {
+            return GetFileNameFromMail(mailMessage, mailNumber);
+        }
+
+        /// <summary>
+        /// Turns the octal escapes of an x-mozilla-keys value (\040 for a space) back into text
+        /// and drops the closing brace; \134, the backslash, is left for the caller.
+        /// </summary>
+        private void DecoderData(ref string strData)
+        {
+            strData = strData.Replace("}", "");
+            strData = System.Text.RegularExpressions.Regex.Replace(strData, @"(\\(?!134)[0-3][0-7]{2})+", delegate (System.Text.RegularExpressions.Match match)
+            {
+                byte[] arrBytes = new byte[match.Length / 4];
+                for (int i = 0; i < arrBytes.Length; i++)
+                    arrBytes[i] = Convert.ToByte(match.Value.Substring(i * 4 + 1, 3), 8);
+                return System.Text.Encoding.UTF8.GetString(arrBytes);
+            });
+        }
+        #endregion
+
         public void ReadFolderStructure(int iSavingType, MboxrdStorageReader objMStorageReader, FolderInfo folderInfo_Write, string folderPath, string strTreePath, string strCurrentFolder,FileStream fileStream, BinaryReader brStream)
         {
             try
@@ -342,7 +388,7 @@ namespace QuadeRio
                                                         FileAttributes tmpAttributes = File.GetAttributes(strSMboxPath);
                                                         if ((tmpAttributes & FileAttributes.Directory) == FileAttributes.Directory)
                                                         {
-                                                            int io = strMboxPath.IndexOf('\\', strSMboxPath.Length+1);
+                                                            int io = strMboxPath.IndexOf('\\', strSourceDirectory.Length+1);
 
                                                             if (io == -1)
                                                                 io = strMboxPath.IndexOf('\\', strSMboxPath.Length);
@@ -423,7 +469,7 @@ namespace QuadeRio
                                                     FileAttributes tmpAttributes = File.GetAttributes(strSMboxPath);
                                                     if ((tmpAttributes & FileAttributes.Directory) == FileAttributes.Directory)
                                                     {
-                                                        int io = strMboxPath.IndexOf('\\', strSMboxPath.Length + 1);
+                                                        int io = strMboxPath.IndexOf('\\', strSourceDirectory.Length + 1);
 
                                                         if (io == -1)
                                                             io = strMboxPath.IndexOf('\\', strSMboxPath.Length);
@@ -518,7 +564,7 @@ namespace QuadeRio
                             if (blNewFolderToBeCreated)
                             {
                                 iEmailCount++;
-                                NoOfEmailsProcessed(iEmailCount);
+                                SetProgressBar(iEmailCount);
                                 objMessage_w = MapiMessage.FromMailMessage(objMessage_r);
 
                                 MailConversionOptions opt = new MailConversionOptions();

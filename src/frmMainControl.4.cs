@@ -9,6 +9,9 @@ namespace QuadeRio
 {
     public partial class frmMainControl : System.Windows.Forms.Form
     {
+        // The naming pattern selector is FileNameFormat.
+        int cc8a57b9fa09ec207932643975967a910 { get { return FileNameFormat; } }
+
         /// <summary>
         /// Builds one import row for a contact as comma-separated fields, most of them wrapped in
         /// double quotes. Columns are fixed by position, so every block must always add the same

@@ -25,6 +25,14 @@ namespace QuadeRio
 {
     public partial class frmMainControl : System.Windows.Forms.Form
     {
+        int iSavingTypeToUse { get { return iSavingSubType; } }
+        Aspose.Email.Storage.Mbox.MboxrdStorageWriter mboxWriter { get { return writer; } set { writer = value; } }
+
+        private string getFileName_ToSaveInFolder(Aspose.Email.MailMessage currentMessage, int intMessageId, string sourceFileName)
+        {
+            return getMailMessageById(currentMessage, intMessageId, sourceFileName);
+        }
+
 
         private static string GetAttachmentFileName(string strFileName)
         {
@@ -63,7 +71,7 @@ strCollectionFolderName = folderPath.Substring(nn + 1);
 
 try
 {
-	nodesCounter(num);
+	SetProgressBar(num);
 
 		Aspose.Email.MailMessage msg = Aspose.Email.MailMessage.Load(strTreePath);
 

@@ -11,6 +11,22 @@ namespace QuadeRio
 {
     public partial class frmMainControl : System.Windows.Forms.Form
     {
+        // The stop flag, the demo count and the after-run steps under the names these jobs use.
+        bool c8bd5b4eb8e61c4214f03cad99e5a2d34 { get { return blStop; } set { blStop = value; } }
+        int cf19f7aa3797345e7d4fdedd1c604fbad { get { return DemoTotalMailExported; } set { DemoTotalMailExported = value; } }
+        // The name of the file being converted.
+        string c99dc12afc6cc512496aa14ef5dae8036 = string.Empty;
+
+        private void SaveIntoLogFile()
+        {
+            DeleteMmapAndSwapFiles();
+        }
+
+        private string TakeFilePath(string strOutputPath)
+        {
+            return LookoutAppPath(strOutputPath);
+        }
+
         /// <summary>
         /// Walks srcMboxFiles and converts each entry with mode 2, rebuilding its path below the
         /// output root. ExtractEmailsMode1 and ExtractEmailsMode5 repeat this body and pass 1 and 5

@@ -14,6 +14,19 @@ namespace QuadeRio
 {
     public partial class frmMainControl : Form
     {
+        SautinSoft.UseOffice c685cdd70e4a54198451d3327869dd425 { get { return useOffice; } set { useOffice = value; } }
+        int c4c1b4d561a6ba282ae32044f23afaa70 = 0;
+
+        private void fnc__50_f1_WriteFiles()
+        {
+            DeleteMmapAndSwapFiles();
+        }
+
+        private string processAnalyse(string strOutputPath)
+        {
+            return LookoutAppPath(strOutputPath);
+        }
+
         private void fnc__41_f1_СreateFileSystemMbox2Csv()
         {
             try
@@ -499,7 +512,7 @@ namespace QuadeRio
 
                     // This call is made with -1 before archiving. A second call with -2 follows
                     // only after the archive is written.
-                    fnc__32_f1_WriteFiles(-1);
+                    SetLabel(-1);
 
                     //create object of Chilkat Tar component
                     Chilkat.Tar objTar = new Chilkat.Tar();
@@ -537,7 +550,7 @@ namespace QuadeRio
 
                             if (success1 == true)
                             {
-                                fnc__32_f1_WriteFiles(-2);
+                                SetLabel(-2);
                                 // The output tree is deleted only after WriteTarGz reports
                                 // success. A failed unlock, add or write leaves the uncompressed
                                 // folders in place.

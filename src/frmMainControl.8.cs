@@ -9,6 +9,18 @@ namespace QuadeRio
 {
     public partial class frmMainControl : Form
     {
+        MboxrdStorageWriter c3c7bedf21ab7cd5f71b85ba0891331a9 { get { return writer; } set { writer = value; } }
+
+        void c11a7366068d1f92dd0b34889d1de00ea()
+        {
+            DeleteMmapAndSwapFiles();
+        }
+
+        string c1cd433bbc679d1f0fc52c158c10d5705(string strOutputPath)
+        {
+            return LookoutAppPath(strOutputPath);
+        }
+
         /// <summary>
         /// This converts every entry of srcMboxFiles and passes 8 to each reader, mirroring the
         /// source folder tree under the folder in ce871f348bf70fed79fdcae045246e7ae.Text. CSV lists

@@ -17,6 +17,25 @@ namespace QuadeRio
     //Main Form.
     public partial class frmMainControl : Form
     {
+        #region Members :: Conversion Run
+        delegate void ExportCountCallback(int intProgress);
+        delegate void ExportCountCallbackLock(int intProgress);
+        delegate void ExportLabelCallback(int intProgress);
+        delegate void CloseForm();
+
+        int intFormChoice = 0;
+        int intSourceChoice = 0;
+        int Imported_Count = 0;
+        string strConversionFormat = string.Empty;
+        string strTaskCaption = string.Empty;
+        // The log of the last run, written by DeleteMmapAndSwapFiles.
+        string strTaskContent = string.Empty;
+
+        // The worker thread and the stop flag are the ones the first layout declares.
+        Thread converter { get { return thRead; } set { thRead = value; } }
+        bool blnCancelFlag { get { return blStop; } set { blStop = value; } }
+        #endregion
+
         /// <summary>
         /// Updates the protect button and its progress bar, re-entering itself through Invoke when
         /// called off the UI thread. Any nonzero value, negative included, shows as "Protected n",
@@ -282,7 +301,7 @@ namespace QuadeRio
 
                     // Dropping the converter and zeroing the count lets the next run start from a
                     // clean state.
-                    mailConverter = null;
+                    converter = null;
                     Imported_Count = 0;
                 }
                 else
@@ -294,6 +313,12 @@ namespace QuadeRio
             catch
             {
             }
+        }
+
+        private bool ClearForm()
+        {
+            Close_Form();
+            return true;
         }
 
         //S* Get only the file name from the path name.
@@ -380,7 +405,7 @@ namespace QuadeRio
 
                 // The hh field is the 12-hour clock and the format has no AM/PM marker.
                 string strDate = DateTime.Now.ToString("yyyy_MM_dd_hh_mm_ss");
-                string strPath = folderBrowserDialog4.SelectedPath;
+                string strPath = folderBrowserDialog4.SelectedPath.Replace('/', '\\');
                 strPath = strPath + "\\TAKE_OUT_OUTPUT_" + strDate;
 
                 // The folder is created as soon as it is picked, even if no conversion is started
@@ -406,7 +431,7 @@ namespace QuadeRio
                     return;
                 }
 
-                this.txtDestinationDirectory.Text = sfdOutputFile.FileName;
+                this.txtDestinationDirectory.Text = sfdOutputFile.FileName.Replace('/', '\\');
 
                 strConversionFormat = "pst";
             }
@@ -479,10 +504,6 @@ namespace QuadeRio
                                 converter = new Thread(new ThreadStart(StartThunderbirdConversion));
                             else if (intFormChoice == 9)
                                 converter = new Thread(new ThreadStart(StartTwitterEMLConversion));
-                            else if (intFormChoice == 10)
-                                converter = new Thread(new ThreadStart(StartTakeOutTandemConversion));
-                            else if (intFormChoice == 11)
-                                converter = new Thread(new ThreadStart(StartOutlook2019Conversion));
 
                             if (converter != null)
                             {
@@ -491,8 +512,8 @@ namespace QuadeRio
                                 this.browseBtn.Enabled = false;
                                 this.cmbSourceType.Enabled = false;
                                 this.cmbConversionType.Enabled = false;
+                                converter.Start();
                             }
-                            converter.Start();
                         }
                         else if (strConversionFormat == "pst")
                         {
@@ -505,8 +526,8 @@ namespace QuadeRio
                                 this.browseBtn.Enabled = false;
                                 this.cmbSourceType.Enabled = false;
                                 this.cmbConversionType.Enabled = false;
+                                converter.Start();
                             }
-                            converter.Start();
                         }
                     }
                     else
@@ -527,6 +548,64 @@ namespace QuadeRio
                 DialogResult aa = MessageBox.Show(ex.ToString());
             }
         }
+
+        #region Conversion Threads
+        // Each start runs the job whose number is the conversion type (INT_SAVING), then returns
+        // the window to its ready state.
+        private void StartOutlookPSTConversion()
+        {
+            CreatePST();
+            Close_Form();
+        }
+
+        private void AxisConversion()
+        {
+            ExtractEmailsMode1();
+            Close_Form();
+        }
+
+        private void StartPSTConversion()
+        {
+            if (intFormChoice == 2)
+                ExtractEmailsMode2();
+            else
+                c802b5d4d9c4bf333f70ee1faa8626479();
+            Close_Form();
+        }
+
+        private void StartMboxView()
+        {
+            ccdb3aa6c9fdce8f7e9623ba1d5c8c624();
+            Close_Form();
+        }
+
+        private void StartOutlook2013Conversion()
+        {
+            ExtractEmailsMode5();
+            Close_Form();
+        }
+
+        private void StartEMLConversion()
+        {
+            if (intFormChoice == 6)
+                fnc__41_f1_СreateFileSystemMbox2Csv();
+            else
+                fnc__44_f1_СreateFileSystemMbox2Doc();
+            Close_Form();
+        }
+
+        private void StartThunderbirdConversion()
+        {
+            cdddfb341893d1a20d289b12a054efc7c();
+            Close_Form();
+        }
+
+        private void StartTwitterEMLConversion()
+        {
+            fnc__35_f1_СreateFileSystemMbox2Tar();
+            Close_Form();
+        }
+        #endregion
 
         //S* Opens the mailbox viewer for the task content.
         private void btnMboxViewer_Click(object sender, EventArgs e)
@@ -581,7 +660,7 @@ namespace QuadeRio
             if (intFormChoice == 0)
             {
                 cmbSourceType.Enabled = false;
-                this.txtDestinationDirectory.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+                this.txtDestinationDirectory.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop).Replace('/', '\\');
                 sfdOutputFile.InitialDirectory = this.txtDestinationDirectory.Text;
                 strConversionFormat = "pst";
 
@@ -590,9 +669,9 @@ namespace QuadeRio
                 string strFileName = "OutputFile" + strDate;
 
                 sfdOutputFile.FileName = strFileName;
-                // Type 0 returns here with a full .pst file path built with a forward slash, and
-                // the source selector stays disabled.
-                this.txtDestinationDirectory.Text = this.txtDestinationDirectory.Text + "/" + strFileName + ".pst";
+                // Type 0 returns here with a full .pst file path, and the source selector stays
+                // disabled.
+                this.txtDestinationDirectory.Text = this.txtDestinationDirectory.Text + "\\" + strFileName + ".pst";
                 return;
             }
 
@@ -603,7 +682,7 @@ namespace QuadeRio
                 cmbSourceType.Enabled = true;
 
             string strCurrentDate = DateTime.Now.ToString("yyyy_MM_dd_hh_mm_ss");
-            string strPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+            string strPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop).Replace('/', '\\');
             // This folder is only shown as a default and is not created here; destBrowseBtn_Click
             // creates folders only for paths picked through its dialog.
             strPath = strPath + "\\TAKE_OUT_OUTPUT_" + strCurrentDate;

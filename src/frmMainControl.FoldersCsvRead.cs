@@ -16,6 +16,16 @@ namespace QuadeRio
 {
     public partial class frmMainControl : System.Windows.Forms.Form
     {
+        int iConVCardnum { get { return DemoTotalMailExported; } set { DemoTotalMailExported = value; } }
+        int iTargetLanguageIndex { get { return iSavingSubType; } }
+        MboxrdStorageWriter mbWriter { get { return writer; } set { writer = value; } }
+        SautinSoft.UseOffice officeConverter { get { return useOffice; } set { useOffice = value; } }
+
+        private string GetFileSpecificName(MailMessage currentMessage, int intMessageId, string sourceFileName)
+        {
+            return getMailMessageById(currentMessage, intMessageId, sourceFileName);
+        }
+
         public void ReadFolderStructureCsv(int num,int iSavingType, FolderInfo folderInfo_Write, string folderPath, string strTreePath, string strCurrentFolder)
         {
 
@@ -89,10 +99,10 @@ namespace QuadeRio
                                 break;
                         }
 
-                        progressbarLoading(iConVCardnum+1);
+                        SetProgressBar(iConVCardnum+1);
                         iConVCardnum = iConVCardnum + 1;
 
-                        string strVCard = strText.Substring(iStart, (iEnd - iStart));
+                        string strVCard = strText.Substring(iStart, (iEnd - iStart) + "END:VCARD".Length);
                         strText = strText.Remove(0, iEnd);
 
                         string saveString_VCard = System.IO.Path.GetTempPath();
@@ -1474,7 +1484,7 @@ namespace QuadeRio
                             else if (iSavingType == 9)//CSV
                             {
                                 string strCsvRow = string.Empty;
-                                strCsvRow = GetContactCsvRow(mapiContact);
+                                strCsvRow = getVCardString(mapiContact);
                                 File.AppendAllText(csvPath, "</p><hr></font>");
                                 File.AppendAllText(csvPath, strCsvRow);
                             }

@@ -94,7 +94,7 @@ namespace QuadeRio
         {
             InitializeComponent();
 
-            this.FormClosing += new FormClosingEventHandler(frmMainControl_FormClosing);
+            this.FormClosing += new FormClosingEventHandler(cancelBtn_Closing);
 
         }
         #endregion
@@ -195,7 +195,7 @@ namespace QuadeRio
             cmbFilterType.Enabled = false;
 
             // availble space logic on start
-            txtTargetFolder.Text = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
+            txtTargetFolder.Text = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop).Replace('/', '\\');
             saveFileDialog.InitialDirectory = txtTargetFolder.Text;
 
             strTargetDirectory = "Result";
@@ -223,6 +223,31 @@ namespace QuadeRio
                 cmbParameterStyle.Items.RemoveAt(4);
             }
             return true;
+        }
+        #endregion
+
+        #region Method :: Set :: Default Value And Lists
+        /// <summary>
+        /// Fills the conversion and source type lists and the list of source files, shows the
+        /// title, and selects conversion type 0, whose handler sets the default output.
+        /// </summary>
+        private void SetDefaultValueAndLists()
+        {
+            this.Text = strApplicationTitle;
+            ShowTitle_WithBlueStars();
+            strTaskCaption = strApplicationTitle;
+
+            txtSource.Text = strSourceDirectory;
+            foreach (object objFile in srcMboxFiles)
+                fileGridView.Rows.Add(objFile.ToString());
+
+            // The index of each output is the number the jobs hand to the readers (INT_SAVING).
+            cmbConversionType.Items.AddRange(new object[] { "PST", "MSG", "EML", "HTML", "MBOX",
+                "PDF (attachments embedded)", "XPS", "DOC", "RTF", "EML (tar.gz)" });
+            cmbSourceType.Items.AddRange(new object[] { "MBOX", "Single message", "CSV (vCard)" });
+
+            cmbSourceType.SelectedIndex = 0;
+            cmbConversionType.SelectedIndex = 0;
         }
         #endregion
 
@@ -487,7 +512,7 @@ namespace QuadeRio
 
                                         if (strcheckName.Length > 4)
                                         {
-                                            string strcheckIfMbox = strcheckName.Substring(strcheckName.Length - 4, 4);
+                                            string strcheckIfMbox = strcheckName.Substring(strcheckName.Length - 5, 5);
                                             if (strcheckIfMbox == ".mbox")
                                                 strcheckName = strcheckName.Replace(".mbox", "");
                                         }
@@ -519,7 +544,7 @@ namespace QuadeRio
 
                                     if (str.Length > 4)
                                     {
-                                        string strcheckIfMbox = str.Substring(str.Length - 4, 4);
+                                        string strcheckIfMbox = str.Substring(str.Length - 5, 5);
                                         if (strcheckIfMbox == ".mbox")
                                             str = str.Replace(".mbox", "");
                                     }
@@ -649,7 +674,7 @@ namespace QuadeRio
                     }
 
                     if (Directory.Exists(strWorking_EnvironmentFolder))
-                        System.Diagnostics.Process.Start("EXPLORER.EXE", strWorking_EnvironmentFolder);
+                        System.Diagnostics.Process.Start("EXPLORER.EXE", "\"" + strWorking_EnvironmentFolder.TrimEnd('\\') + "\"");
 
                     try
                     {
@@ -666,6 +691,58 @@ namespace QuadeRio
                 DialogResult Result1 = System.Windows.Forms.MessageBox.Show(ex.Message);
                 DeleteMmapAndSwapFiles();
             }
+        }
+        #endregion
+
+        #region Method :: After Run :: Log And Temporary Files
+        /// <summary>
+        /// Writes the run log that strTaskContent names (result, source files, output), then
+        /// deletes the temporary files the readers leave in the temp folder and the empty folders
+        /// below the output.
+        /// </summary>
+        private void DeleteMmapAndSwapFiles()
+        {
+            try
+            {
+                // The log path is only handed to other programs, so it keeps the form the
+                // framework gives.
+                string strTempPath = Path.GetTempPath();
+                string strOutput = txtTargetFolder.Text.Trim();
+
+                strTaskContent = Path.Combine(strTempPath, "ConversionLog.txt");
+                List<string> lstLog = new List<string>();
+                lstLog.Add(strTaskCaption + "  " + DateTime.Now.ToString());
+                lstLog.Add(blStop ? "Operation Cancelled" : "Operation Completed");
+                lstLog.Add("Source: " + strSourceDirectory);
+                foreach (object objFile in srcMboxFiles)
+                    lstLog.Add("  " + objFile.ToString());
+                lstLog.Add("Output: " + strOutput);
+                File.WriteAllLines(strTaskContent, lstLog.ToArray());
+
+                foreach (string strSwapFile in new string[] { "_VCard.vcf", "item.msg", "Outlook_To_Extractor_Tmp.HTML", "Outlook_To_Extractor_Tmp.PDF" })
+                    if (File.Exists(strTempPath + strSwapFile))
+                        File.Delete(strTempPath + strSwapFile);
+
+                if (Directory.Exists(strOutput))
+                {
+                    string[] arrFolders = Directory.GetDirectories(strOutput, "*", SearchOption.AllDirectories);
+                    Array.Sort(arrFolders);
+                    for (int i = arrFolders.Length - 1; i >= 0; i--)
+                        if (Directory.GetFileSystemEntries(arrFolders[i]).Length == 0)
+                            Directory.Delete(arrFolders[i]);
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Returns what is opened after a run to look at its result: the log of the run.
+        /// </summary>
+        private string LookoutAppPath(string strOutputPath)
+        {
+            return strTaskContent;
         }
         #endregion
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Threading;
@@ -9,6 +10,20 @@ namespace QuadeRio
 {
     public partial class Wizard : Form
     {
+        // The tree and the grid, under the names this part reads them by.
+        private TreeView SelectedTreeView { get { return cb6c0979f1221d17573b7f9f4eec42fa3; } }
+        private DataGridView SelectedDataGridView { get { return c83c17540ddb1b95956466b935e93fffb; } }
+        private Button ESC_btn { get { return cbb7eac695cd70b49b473650ebd03c781; } }
+        // Nodes whose label search has not run to its end; a click on one searches again.
+        internal List<TreeNode> BackTrackSearchResults { get { return cebafbfdc072bbbbffcbbb3ff3bbf244c; } }
+
+        private string RootFolder;
+        private string backSearchFolder = string.Empty;
+        internal string DisplayFolderName = string.Empty;
+        private List<string> BackTrackPathsList = new List<string>();
+        private Thread SearchingThread;
+        private TreeNode oldNode;
+
         /// <summary>
         /// This method adds other columns to dataview for contacts
         /// </summary>
@@ -169,7 +184,13 @@ namespace QuadeRio
             
         }
 
-        private void treeView_NodeMouseClick()
+        private void treeView_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            SelectedTreeView.SelectedNode = e.Node;
+            treeView_NodeMouseClick();
+        }
+
+        internal void treeView_NodeMouseClick()
         {
             try
             {
@@ -306,8 +327,7 @@ namespace QuadeRio
 
                 if (_IsContact || RootFolder.ToLower().EndsWith(".vcf"))
                     MakeContactDatatable();
-                else
-                    ShowInboxData();
+                ShowInboxData();
 
                 #endregion
 
@@ -321,6 +341,50 @@ namespace QuadeRio
             catch
             {
             }
+        }
+
+        // Adds one archive folder node: key the folder's name, text "Name (count)".
+        private void AddNode(string strParentName, TreeNodeCollection node, string strText, FolderInfo folderInfo)
+        {
+            string strName = folderInfo.DisplayName.Length > 0 ? folderInfo.DisplayName : strParentName;
+            node.Add(strName, strText);
+        }
+
+        /// <summary>
+        /// True when the file still has to be opened on the searching thread: a .pst/.ost, or a
+        /// mailbox whose messages carry labels (BuscarEnMBOX; fast only looks for the first one).
+        /// </summary>
+        internal bool SearchingForPSTFileIfNotOpen(TreeNode treeNode, string fileName, bool fast)
+        {
+            if (fileName.ToLower().EndsWith(".pst") || fileName.ToLower().EndsWith(".ost"))
+                return true;
+
+            return BuscarEnMBOX(treeNode, fileName, fast);
+        }
+
+        // Reads RootFolder into the grid on the worker thread.
+        private void ShowInboxData()
+        {
+            if (c6183613ee0605fc12301cbe81bfefc02 != null && c6183613ee0605fc12301cbe81bfefc02.IsAlive)
+                c6183613ee0605fc12301cbe81bfefc02.Abort();
+
+            CurrFile = RootFolder;
+            lstFiles.Clear();
+            lstIndexesOfFiles.Clear();
+            ShowStopButton();
+            this.Cursor = Cursors.AppStarting;
+            c6183613ee0605fc12301cbe81bfefc02 = new Thread(new ThreadStart(Interpret_File));
+            c6183613ee0605fc12301cbe81bfefc02.IsBackground = true;
+            c6183613ee0605fc12301cbe81bfefc02.Start();
+        }
+
+        // Waits for the reading to end, then hides the stop button and resets the cursor.
+        private void RemoveESCButtonAndChangeCursorIcon()
+        {
+            Thread workerThread = c6183613ee0605fc12301cbe81bfefc02;
+            if (workerThread != null)
+                workerThread.Join();
+            EnableUI();
         }
     }
 }
