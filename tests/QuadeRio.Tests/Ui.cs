@@ -33,6 +33,10 @@ namespace QuadeRio.Tests
             {
                 foreach (Form frm in Application.OpenForms.Cast<Form>().ToList())
                 {
+                    // A folder dialog is taken with the path it was given.
+                    Button btnOk = frm.GetType().Name == "DialogForm" ? Descendants(frm).OfType<Button>().FirstOrDefault(b => b.Text == "OK") : null;
+                    if (btnOk != null)
+                        btnOk.PerformClick();
                     if (frm.GetType().Name != "MessageBoxForm")
                         continue;
                     lock (Boxes)
@@ -43,6 +47,16 @@ namespace QuadeRio.Tests
                 }
             };
             return tmr;
+        }
+
+        static IEnumerable<Control> Descendants(Control ctl)
+        {
+            foreach (Control child in ctl.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in Descendants(child))
+                    yield return grandChild;
+            }
         }
 
         /// <summary>Starts answering boxes on this thread, with the given button, and forgets older boxes.</summary>
