@@ -47,17 +47,9 @@ namespace QuadeRio
                 }
                 else
                 {
-                    // A mailbox: the full label search, one sub-node per label. Once it has run
-                    // to its end, the node is clicked again, which now lists its messages.
+                    // A mailbox: the full label search, one sub-node per label. The next click
+                    // on the node lists its messages.
                     MyOutlook.SearchingForPSTFileIfNotOpen(SelectedNode, strFilePath, false);
-                    MyOutlook.EnableUI();
-                    if (!MyOutlook.BackTrackSearchResults.Contains(SelectedNode))
-                        MyOutlook.Invoke(new MethodInvoker(delegate
-                        {
-                            if (SelectedNode.TreeView != null && SelectedNode.TreeView.SelectedNode == SelectedNode)
-                                MyOutlook.treeView_NodeMouseClick();
-                        }));
-                    return;
                 }
             }
             catch

@@ -15,7 +15,7 @@ namespace QuadeRio
         private DataGridView SelectedDataGridView { get { return c83c17540ddb1b95956466b935e93fffb; } }
         private Button ESC_btn { get { return cbb7eac695cd70b49b473650ebd03c781; } }
         // Nodes whose label search has not run to its end; a click on one searches again.
-        internal List<TreeNode> BackTrackSearchResults { get { return cebafbfdc072bbbbffcbbb3ff3bbf244c; } }
+        private List<TreeNode> BackTrackSearchResults { get { return cebafbfdc072bbbbffcbbb3ff3bbf244c; } }
 
         private string RootFolder;
         private string backSearchFolder = string.Empty;
@@ -190,7 +190,7 @@ namespace QuadeRio
             treeView_NodeMouseClick();
         }
 
-        internal void treeView_NodeMouseClick()
+        private void treeView_NodeMouseClick()
         {
             try
             {

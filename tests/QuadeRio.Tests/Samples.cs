@@ -10,7 +10,7 @@ namespace QuadeRio.Tests
         public const string Mbox =
             "From alice@example.com Mon Jan  6 10:00:00 2020\n" +
             "From: Alice <alice@example.com>\nTo: Bob <bob@example.com>\nSubject: Labelled message\n" +
-            "Date: Mon, 6 Jan 2020 10:00:00 +0000\nX-EntityID: Work,Family\nMIME-Version: 1.0\n" +
+            "Date: Mon, 6 Jan 2020 10:00:00 +0000\nX-EntityID: Work,Family \"value\"\nMIME-Version: 1.0\n" +
             "Content-Type: text/plain; charset=windows-1251\n\nFirst body\n\n" +
             "From carol@example.com Tue Jan  7 11:00:00 2020\n" +
             "From: Carol <carol@example.com>\nTo: Bob <bob@example.com>\nCc: Dave <dave@example.com>\n" +

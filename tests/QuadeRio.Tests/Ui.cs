@@ -84,7 +84,7 @@ namespace QuadeRio.Tests
         {
             try
             {
-                return target.GetType().GetMethod(strName, Any).Invoke(target, args);
+                return target.GetType().GetMethods(Any).Single(m => m.Name == strName && m.GetParameters().Length == args.Length).Invoke(target, args);
             }
             catch (TargetInvocationException ex)
             {

@@ -78,5 +78,103 @@ namespace QuadeRio.Tests
                 frmWizard.Close();
             }
         }
+    
+
+        static Wizard BrowseAndClick(string strFolder, string strNode)
+        {
+            Wizard frmWizard = Runs.Browse(strFolder);
+            Click(frmWizard, Ui.Get<TreeView>(frmWizard, "cb6c0979f1221d17573b7f9f4eec42fa3").Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == strNode));
+            return frmWizard;
+        }
+
+        static void Click(Wizard frmWizard, TreeNode node)
+        {
+            Ui.Call(frmWizard, "treeView_NodeMouseClick", node.TreeView, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
+        }
+
+        /// <summary>The first click on the labelled mailbox finds its labels, the next lists its messages.</summary>
+        static Wizard ListInbox(string strFolder)
+        {
+            Wizard frmWizard = BrowseAndClick(strFolder, "Inbox.mbox");
+            TreeNode nodeMailbox = Ui.Get<TreeView>(frmWizard, "cb6c0979f1221d17573b7f9f4eec42fa3").Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Inbox.mbox");
+            Ui.WaitFor(() => nodeMailbox.Nodes.Count == 2 && !Ui.Get<System.Threading.Thread>(frmWizard, "SearchingThread").IsAlive);
+            Click(frmWizard, nodeMailbox);
+            DataGridView dgvGrid = Ui.Get<DataGridView>(frmWizard, "c83c17540ddb1b95956466b935e93fffb");
+            Ui.WaitFor(() => dgvGrid.Columns.Contains("Subject") && Column(dgvGrid, "Subject").Length == 3);
+            return frmWizard;
+        }
+
+        static string[] Column(DataGridView dgvGrid, string strColumn)
+        {
+            return dgvGrid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => Convert.ToString(r.Cells[strColumn].Value)).ToArray();
+        }
+
+        [Fact]
+        public void ClickingAMailboxFindsItsLabelsThenListsItsMessages()
+        {
+            Ui.Answering("Yes");
+            using (Wizard frmWizard = ListInbox(Samples.Folder()))
+            {
+                TreeNode nodeMailbox = Ui.Get<TreeView>(frmWizard, "cb6c0979f1221d17573b7f9f4eec42fa3").Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Inbox.mbox");
+                Assert.Equal(new[] { "Work", "Family" }, nodeMailbox.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                DataGridView dgvGrid = Ui.Get<DataGridView>(frmWizard, "c83c17540ddb1b95956466b935e93fffb");
+                Assert.Equal(new[] { "Labelled message", "Report with attachment", "Third plain message" }, Column(dgvGrid, "Subject"));
+                Assert.Equal(new[] { "NO ATT", "YES ATT", "NO ATT" }, Column(dgvGrid, "Attachment"));
+                frmWizard.Close();
+            }
+        }
+
+        [Fact]
+        public void ClickingAVCardFileListsItsContacts()
+        {
+            Ui.Answering("Yes");
+            using (Wizard frmWizard = BrowseAndClick(Samples.Folder("contacts.vcf"), "contacts.vcf"))
+            {
+                DataGridView dgvGrid = Ui.Get<DataGridView>(frmWizard, "c83c17540ddb1b95956466b935e93fffb");
+                Ui.WaitFor(() => dgvGrid.Columns.Contains("DisplayName") && Column(dgvGrid, "DisplayName").Length == 2);
+                Assert.Equal(new[] { "Grace Green", "Henry Hill" }, Column(dgvGrid, "DisplayName"));
+                Assert.Equal(new[] { "grace@example.com", "henry@example.com" }, Column(dgvGrid, "Email"));
+                frmWizard.Close();
+            }
+        }
+
+        [Fact]
+        public void ClickingAMessageRowShowsItsPreview()
+        {
+            Ui.Answering("Yes");
+            using (Wizard frmWizard = ListInbox(Samples.Folder()))
+            {
+                DataGridView dgvGrid = Ui.Get<DataGridView>(frmWizard, "c83c17540ddb1b95956466b935e93fffb");
+                Ui.Call(frmWizard, "OnRowClicked", dgvGrid, new DataGridViewCellEventArgs(0, 1));
+                TextBox txtSubject = Ui.Get<TextBox>(frmWizard, "cd1612d889e2178260f89e019a63df3c2");
+                Ui.WaitFor(() => txtSubject.Text == "Report with attachment");
+                Assert.Contains("carol@example.com", Ui.Get<TextBox>(frmWizard, "c549212082254d0e2261356444aa38e42").Text);
+                Assert.Contains("Bob", Ui.Get<TextBox>(frmWizard, "cdedee57cbd23f0c01ad54335a949ff02").Text);
+                Assert.Contains("Dave", Ui.Get<TextBox>(frmWizard, "cc4928ea68b30d62fb2a61838b1f101c4").Text);
+                Assert.Equal(new[] { "report.txt" }, Ui.Get<ListBox>(frmWizard, "c20b34f98de37282e4baa642fe6dbf835").Items.Cast<object>().Select(o => o.ToString()));
+                frmWizard.Close();
+            }
+        }
+
+        [Fact]
+        public void ClickingAPstShowsItsFoldersWithCounts()
+        {
+            string strFolder = Samples.Folder();
+            using (Aspose.Email.Storage.Pst.PersonalStorage pst = Aspose.Email.Storage.Pst.PersonalStorage.Create(Path.Combine(strFolder, "Archive.pst"), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode))
+            {
+                Aspose.Email.Storage.Pst.FolderInfo fldInbox = pst.CreatePredefinedFolder("Inbox", Aspose.Email.Storage.Pst.StandardIpmFolder.Inbox);
+                fldInbox.AddMessage(Aspose.Email.Mapi.MapiMessage.FromMailMessage(Aspose.Email.MailMessage.Load(Path.Combine(strFolder, "Single.eml"))));
+                fldInbox.AddSubFolder("Old");
+            }
+            Ui.Answering("Yes");
+            using (Wizard frmWizard = BrowseAndClick(strFolder, "Archive.pst"))
+            {
+                TreeNode nodePst = Ui.Get<TreeView>(frmWizard, "cb6c0979f1221d17573b7f9f4eec42fa3").Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Archive.pst");
+                Ui.WaitFor(() => nodePst.Nodes.Count > 0);
+                Assert.Equal(new[] { "Inbox (1)" }, nodePst.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(new[] { "Old (0)" }, nodePst.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                frmWizard.Close();
+            }
+        }
     }
 }
