@@ -590,7 +590,10 @@ namespace QuadeRio
                 }//while
 
                 if (c3c7bedf21ab7cd5f71b85ba0891331a9 != null)
+                {
                     c3c7bedf21ab7cd5f71b85ba0891331a9.Dispose();
+                    c3c7bedf21ab7cd5f71b85ba0891331a9 = null;
+                }
 
 
                 string strMessage;

@@ -694,11 +694,10 @@ namespace QuadeRio
         }
         #endregion
 
-        #region Method :: After Run :: Log And Temporary Files
+        #region Method :: After Run :: Log And Empty Folders
         /// <summary>
-        /// Writes the run log that strTaskContent names (result, source files, output), then
-        /// deletes the temporary files the readers leave in the temp folder and the empty folders
-        /// below the output.
+        /// Writes the run log that strTaskContent names (the result, the source files and the
+        /// output), then deletes the empty folders below the output.
         /// </summary>
         private void DeleteMmapAndSwapFiles()
         {
@@ -719,10 +718,7 @@ namespace QuadeRio
                 lstLog.Add("Output: " + strOutput);
                 File.WriteAllLines(strTaskContent, lstLog.ToArray());
 
-                foreach (string strSwapFile in new string[] { "_VCard.vcf", "item.msg", "Outlook_To_Extractor_Tmp.HTML", "Outlook_To_Extractor_Tmp.PDF" })
-                    if (File.Exists(strTempPath + strSwapFile))
-                        File.Delete(strTempPath + strSwapFile);
-
+                // The jobs leave a folder for every source folder, also where nothing was written.
                 if (Directory.Exists(strOutput))
                 {
                     string[] arrFolders = Directory.GetDirectories(strOutput, "*", SearchOption.AllDirectories);
