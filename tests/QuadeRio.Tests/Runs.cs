@@ -59,6 +59,9 @@ namespace QuadeRio.Tests
                 tmrOpened.Start();
                 Ui.Call(frmWizard, "btnMigrate_Click", null, EventArgs.Empty);
                 tmrOpened.Dispose();
+                // The close question looks at every process; the desktop programs a run starts at
+                // its end are let go first.
+                Thread.Sleep(1000);
                 frmWizard.Close();
                 if (exFailure != null)
                     throw exFailure;

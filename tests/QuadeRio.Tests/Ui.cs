@@ -24,6 +24,7 @@ namespace QuadeRio.Tests
         /// <summary>The button text that answers the next boxes (e.g. "Yes", "No", "OK").</summary>
         public static string Answer = "Yes";
 
+        static readonly HashSet<Form> frmSeen = new HashSet<Form>();
         static readonly System.Windows.Forms.Timer tmrAnswer = MakeTimer();
 
         static System.Windows.Forms.Timer MakeTimer()
@@ -33,9 +34,10 @@ namespace QuadeRio.Tests
             {
                 foreach (Form frm in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    // A folder dialog is taken with the path it was given.
+                    // A folder dialog is taken with the path it was given, once it has had a tick
+                    // to show that path.
                     Button btnOk = frm.GetType().Name == "DialogForm" ? Descendants(frm).OfType<Button>().FirstOrDefault(b => b.Text == "OK") : null;
-                    if (btnOk != null)
+                    if (btnOk != null && !frmSeen.Add(frm))
                         btnOk.PerformClick();
                     if (frm.GetType().Name != "MessageBoxForm")
                         continue;
