@@ -557,8 +557,9 @@ namespace QuadeRio
 
                             // No folder is made for the source directory or for the mailbox
                             // itself, so every mbox and maildir in the list writes into this same
-                            // folder.
+                            // folder, which is made here when it is not there yet.
                             string strTmpPath = ce871f348bf70fed79fdcae045246e7ae.Text;
+                            Directory.CreateDirectory(strTmpPath);
 
                             if (blMbox == false)
                             {

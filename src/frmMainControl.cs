@@ -694,10 +694,10 @@ namespace QuadeRio
         }
         #endregion
 
-        #region Method :: After Run :: Log And Empty Folders
+        #region Method :: After Run :: Log And Temporary Files
         /// <summary>
         /// Writes the run log that strTaskContent names (the result, the source files and the
-        /// output), then deletes the empty folders below the output.
+        /// output), then deletes the readers' temporary files and the empty folders below the output.
         /// </summary>
         private void DeleteMmapAndSwapFiles()
         {
@@ -717,6 +717,11 @@ namespace QuadeRio
                     lstLog.Add("  " + objFile.ToString());
                 lstLog.Add("Output: " + strOutput);
                 File.WriteAllLines(strTaskContent, lstLog.ToArray());
+
+                // The temporary files the readers write in the temp folder.
+                foreach (string strSwapFile in new string[] { "_VCard.vcf", "item.msg", "Outlook_To_Extractor_Tmp.HTML", "Outlook_To_Extractor_Tmp.PDF" })
+                    if (File.Exists(strTempPath + strSwapFile))
+                        File.Delete(strTempPath + strSwapFile);
 
                 // The jobs leave a folder for every source folder, also where nothing was written.
                 if (Directory.Exists(strOutput))
