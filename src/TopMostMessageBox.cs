@@ -13,11 +13,6 @@ namespace QuadeRio
         #region Method :: Show
         public static DialogResult Show(string strMessage, string strCaption)
         {
-            return Show(strMessage, strCaption, MessageBoxButtons.OK);
-        }
-
-        public static DialogResult Show(string strMessage, string strCaption, MessageBoxButtons buttons)
-        {
             Form frmTopMost = new Form();
             frmTopMost.Size = new Size(1, 1);
             frmTopMost.StartPosition = FormStartPosition.Manual;
@@ -29,7 +24,7 @@ namespace QuadeRio
             frmTopMost.Focus();
             frmTopMost.BringToFront();
 
-            DialogResult result = MessageBox.Show(frmTopMost, strMessage, strCaption, buttons);
+            DialogResult result = MessageBox.Show(frmTopMost, strMessage, strCaption);
             frmTopMost.Dispose();
             return result;
         }
