@@ -39,17 +39,18 @@ namespace QuadeRio
                 // strSourceDirectory must be set before this runs. A null value throws here, and
                 // the outer catch shows the message.
                 int inSubLen = strSourceDirectory.Length;
+                // The files a failure skipped, named in the summary.
+                string strNotConverted = string.Empty;
 
                 for (Int32 i = 0; i < srcMboxFiles.Count; i++)
                 {
-                    // A failure on one file is swallowed and the loop moves on. One bad file does
-                    // not end the run, but it is not reported in the summary either.
+                    // A failure on one file is caught and the loop moves on. One bad file does
+                    // not end the run, and the summary names it.
                     try
                     {
                         string srcFile = srcMboxFiles[i].ToString();
-                        // Any path containing ".csv", in any case and at any position, takes this
-                        // branch. That includes a folder name that contains it.
-                        if (srcFile.ToLower().Contains(".csv"))
+                        // A file whose name ends in ".csv", in any case, takes this branch.
+                        if (srcFile.ToLower().EndsWith(".csv"))
                         {
                             // When c8bd5b4eb8e61c4214f03cad99e5a2d34 is set, the loop ends at the
                             // next file and the summary reads "Cancel". Output already written
@@ -143,12 +144,13 @@ namespace QuadeRio
                             // If opening or reading throws, the flag stays true and the file still
                             // takes the mbox path.
                             bool blIsMBox = true;
+                            FileStream fsProbe = null;
                             try
                             {
                                 // This probe stream is separate from the one opened for conversion
                                 // below, so conversion starts again from the first message.
-                                FileStream fs = new FileStream(srcMboxFiles[i].ToString(), FileMode.Open, FileAccess.Read);
-                                MboxrdStorageReader reader = new MboxrdStorageReader(fs, false);
+                                fsProbe = new FileStream(srcMboxFiles[i].ToString(), FileMode.Open, FileAccess.Read);
+                                MboxrdStorageReader reader = new MboxrdStorageReader(fsProbe, false);
                                 Aspose.Email.MailMessage firstMessage = reader.ReadNextMessage();
                                 if (firstMessage == null)
                                     blIsMBox = false;
@@ -156,6 +158,10 @@ namespace QuadeRio
                             }
                             catch
                             {
+                            }
+                            finally
+                            {
+                                if (fsProbe != null) fsProbe.Close();
                             }
 
                             if (c8bd5b4eb8e61c4214f03cad99e5a2d34)
@@ -301,16 +307,22 @@ namespace QuadeRio
                                 FileStream fs = new FileStream(srcMboxFiles[i].ToString(), FileMode.Open, FileAccess.Read);
                                 BinaryReader reader = new BinaryReader(fs);
                                 // The FileStream, the BinaryReader and msgReader share one stream
-                                // and so one read position. The stream is closed only after
-                                // ReadFolderStructure returns.
+                                // and so one read position. The stream is closed once
+                                // ReadFolderStructure returns or throws.
                                 MboxrdStorageReader msgReader = new MboxrdStorageReader(fs, false);
-                                ReadFolderStructure(2,msgReader, null, strOutFolder, srcMboxFiles[i].ToString(), String.Empty, fs, reader);
-                                fs.Close();
-                                msgReader.Dispose();
+                                try
+                                {
+                                    ReadFolderStructure(2,msgReader, null, strOutFolder, srcMboxFiles[i].ToString(), String.Empty, fs, reader);
+                                }
+                                finally
+                                {
+                                    fs.Close();
+                                    msgReader.Dispose();
+                                }
                             }
                         }
                     }
-                    catch { }
+                    catch { strNotConverted = strNotConverted + "\n" + srcMboxFiles[i]; }
                 }
 
                 string strMsg;
@@ -321,6 +333,8 @@ namespace QuadeRio
                     strMsg = "Process completed.";
 
                 strMsg = strMsg + "\n\nOutput Directory: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
+                if (strNotConverted != string.Empty)
+                    strMsg = strMsg + "\n\nNot converted:" + strNotConverted;
 
                 string OutPutPath = ce871f348bf70fed79fdcae045246e7ae.Text;
 
@@ -369,13 +383,15 @@ namespace QuadeRio
             try
             {
                 int inSubLen = strSourceDirectory.Length;
+                // The files a failure skipped, named in the summary.
+                string strNotConverted = string.Empty;
                 
                 for (Int32 i = 0; i < srcMboxFiles.Count; i++)
                 {
                     try
                     {
                         string srcFile = srcMboxFiles[i].ToString();
-                        if (srcFile.ToLower().Contains(".csv"))
+                        if (srcFile.ToLower().EndsWith(".csv"))
                         {
                             if (c8bd5b4eb8e61c4214f03cad99e5a2d34)
                                 break;
@@ -453,10 +469,11 @@ namespace QuadeRio
                             // Same probe as in ExtractEmailsMode2: only a null first message
                             // switches the file to the maildir path.
                             bool blIsMBox = true;
+                            FileStream fsProbe = null;
                             try
                             {
-                                FileStream fs = new FileStream(srcMboxFiles[i].ToString(), FileMode.Open, FileAccess.Read);
-                                MboxrdStorageReader reader = new MboxrdStorageReader(fs, false);
+                                fsProbe = new FileStream(srcMboxFiles[i].ToString(), FileMode.Open, FileAccess.Read);
+                                MboxrdStorageReader reader = new MboxrdStorageReader(fsProbe, false);
                                 Aspose.Email.MailMessage firstMessage = reader.ReadNextMessage();
                                 if (firstMessage == null)
                                     blIsMBox = false;
@@ -464,6 +481,10 @@ namespace QuadeRio
                             }
                             catch
                             {
+                            }
+                            finally
+                            {
+                                if (fsProbe != null) fsProbe.Close();
                             }
 
                             if (c8bd5b4eb8e61c4214f03cad99e5a2d34)
@@ -582,18 +603,24 @@ namespace QuadeRio
                             }
                             else
                             {
-                                // One stream serves both readers, and it is closed after
-                                // ReadFolderStructure returns.
+                                // One stream serves both readers, and it is closed once
+                                // ReadFolderStructure returns or throws.
                                 FileStream fs = new FileStream(srcMboxFiles[i].ToString(), FileMode.Open, FileAccess.Read);
                                 BinaryReader reader = new BinaryReader(fs);
                                 MboxrdStorageReader msgReader = new MboxrdStorageReader(fs, false);
-                                ReadFolderStructure(1, msgReader, null, strOutFolder, srcMboxFiles[i].ToString(), String.Empty, fs, reader);
-                                fs.Close();
-                                msgReader.Dispose();
+                                try
+                                {
+                                    ReadFolderStructure(1, msgReader, null, strOutFolder, srcMboxFiles[i].ToString(), String.Empty, fs, reader);
+                                }
+                                finally
+                                {
+                                    fs.Close();
+                                    msgReader.Dispose();
+                                }
                             }
                         }
                     }
-                    catch { }
+                    catch { strNotConverted = strNotConverted + "\n" + srcMboxFiles[i]; }
                 }
 
                 string strMsg;
@@ -604,6 +631,8 @@ namespace QuadeRio
                     strMsg = "Process completed.";
 
                 strMsg = strMsg + "\n\nOutput Directory: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
+                if (strNotConverted != string.Empty)
+                    strMsg = strMsg + "\n\nNot converted:" + strNotConverted;
 
                 string OutPutPath = ce871f348bf70fed79fdcae045246e7ae.Text;
 
@@ -641,13 +670,15 @@ namespace QuadeRio
             try
             {
                 int inSubLen = strSourceDirectory.Length;
+                // The files a failure skipped, named in the summary.
+                string strNotConverted = string.Empty;
                 
                 for (Int32 i = 0; i < srcMboxFiles.Count; i++)
                 {
                     try
                     {
                         string srcFile = srcMboxFiles[i].ToString();
-                        if (srcFile.ToLower().Contains(".csv"))
+                        if (srcFile.ToLower().EndsWith(".csv"))
                         {
                             if (c8bd5b4eb8e61c4214f03cad99e5a2d34)
                                 break;
@@ -724,10 +755,11 @@ namespace QuadeRio
                             // Same probe as in ExtractEmailsMode2: an exception leaves the file on
                             // the mbox path.
                             bool blIsMBox = true;
+                            FileStream fsProbe = null;
                             try
                             {
-                                FileStream fs = new FileStream(srcMboxFiles[i].ToString(), FileMode.Open, FileAccess.Read);
-                                MboxrdStorageReader reader = new MboxrdStorageReader(fs, false);
+                                fsProbe = new FileStream(srcMboxFiles[i].ToString(), FileMode.Open, FileAccess.Read);
+                                MboxrdStorageReader reader = new MboxrdStorageReader(fsProbe, false);
                                 Aspose.Email.MailMessage firstMessage = reader.ReadNextMessage();
                                 if (firstMessage == null)
                                     blIsMBox = false;
@@ -735,6 +767,10 @@ namespace QuadeRio
                             }
                             catch
                             {
+                            }
+                            finally
+                            {
+                                if (fsProbe != null) fsProbe.Close();
                             }
 
                             if (c8bd5b4eb8e61c4214f03cad99e5a2d34)
@@ -851,18 +887,24 @@ namespace QuadeRio
                             }
                             else
                             {
-                                // One stream serves both readers, and it is closed after
-                                // ReadFolderStructure returns.
+                                // One stream serves both readers, and it is closed once
+                                // ReadFolderStructure returns or throws.
                                 FileStream fs = new FileStream(srcMboxFiles[i].ToString(), FileMode.Open, FileAccess.Read);
                                 BinaryReader reader = new BinaryReader(fs);
                                 MboxrdStorageReader msgReader = new MboxrdStorageReader(fs, false);
-                                ReadFolderStructure(5, msgReader, null, strOutFolder, srcMboxFiles[i].ToString(), String.Empty, fs, reader);
-                                fs.Close();
-                                msgReader.Dispose();
+                                try
+                                {
+                                    ReadFolderStructure(5, msgReader, null, strOutFolder, srcMboxFiles[i].ToString(), String.Empty, fs, reader);
+                                }
+                                finally
+                                {
+                                    fs.Close();
+                                    msgReader.Dispose();
+                                }
                             }
                         }
                     }
-                    catch { }
+                    catch { strNotConverted = strNotConverted + "\n" + srcMboxFiles[i]; }
                 }
 
                 string strMsg;
@@ -873,6 +915,8 @@ namespace QuadeRio
                     strMsg = "Process completed.";
 
                 strMsg = strMsg + "\n\nOutput Directory: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
+                if (strNotConverted != string.Empty)
+                    strMsg = strMsg + "\n\nNot converted:" + strNotConverted;
 
                 string OutPutPath = ce871f348bf70fed79fdcae045246e7ae.Text;
 

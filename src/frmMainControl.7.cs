@@ -32,6 +32,8 @@ namespace QuadeRio
             try
             {
                 int source_string_length = strSourceDirectory.Length;
+                // The files a failure skipped, named in the summary.
+                string strNotConverted = string.Empty;
 
                 // Each file has its own try block. An exception in one file skips only that file
                 // and the loop goes on.
@@ -127,10 +129,11 @@ namespace QuadeRio
                         else
                         {
                             bool bl = true;
+                            FileStream fs = null;
                             try
                             {
 
-                                FileStream fs = new FileStream(srcMboxFiles[counter].ToString(), FileMode.Open, FileAccess.Read);
+                                fs = new FileStream(srcMboxFiles[counter].ToString(), FileMode.Open, FileAccess.Read);
                                 // The first message is read only as a probe. A null result means
                                 // the file holds no mbox messages, so bl becomes false and the
                                 // path is later handed to the maildir reader. If the probe throws,
@@ -142,6 +145,10 @@ namespace QuadeRio
 
                             }
                             catch { }
+                            finally
+                            {
+                                if (fs != null) fs.Close();
+                            }
 
                             // The stop flag is checked after the probe, so the probed file is
                             // opened even when the run has been stopped.
@@ -280,17 +287,21 @@ namespace QuadeRio
                                 BinaryReader rd = new BinaryReader(iStream);
 
                                 Aspose.Email.Storage.Mbox.MboxrdStorageReader reader = new Aspose.Email.Storage.Mbox.MboxrdStorageReader(iStream, false);
-                                ReadFolderStructure(6, reader, null, strExportFolder, srcMboxFiles[counter].ToString(), "", iStream, rd);
-
-                                // The stream is closed before the reader is disposed. Both are
-                                // skipped if ReadFolderStructure throws, and the per-file catch
-                                // takes over.
-                                iStream.Close();
-                                reader.Dispose();
+                                try
+                                {
+                                    ReadFolderStructure(6, reader, null, strExportFolder, srcMboxFiles[counter].ToString(), "", iStream, rd);
+                                }
+                                finally
+                                {
+                                    // The stream is closed before the reader is disposed, also when
+                                    // ReadFolderStructure throws and the per-file catch takes over.
+                                    iStream.Close();
+                                    reader.Dispose();
+                                }
                             }
                         }
                     }
-                    catch { }
+                    catch { strNotConverted = strNotConverted + Environment.NewLine + " " + srcMboxFiles[counter]; }
                 }
 
                 String strMessaage = String.Empty;
@@ -301,6 +312,8 @@ namespace QuadeRio
                 else
                     strMessaage = "Conversion has been Completed!" + Environment.NewLine;
                 strMessaage = strMessaage + " Converted File Path: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
+                if (strNotConverted != string.Empty)
+                    strMessaage = strMessaage + Environment.NewLine + " Not converted:" + strNotConverted;
                 String strcstPath = ce871f348bf70fed79fdcae045246e7ae.Text;
                 
                 // fnc__50_f1_WriteFiles runs before any message box is shown. The summary dialogs
@@ -340,6 +353,11 @@ namespace QuadeRio
             try
             {
                 int source_string_length = strSourceDirectory.Length;
+                // The files a failure skipped, named in the summary.
+                string strNotConverted = string.Empty;
+                // Only an output folder that held nothing before the run is replaced by its
+                // archive; one that already holds other files, or a drive root, is kept.
+                bool blOutputWasEmpty = !Directory.Exists(ce871f348bf70fed79fdcae045246e7ae.Text) || Directory.GetFileSystemEntries(ce871f348bf70fed79fdcae045246e7ae.Text).Length == 0;
 
                 int counter = 0;
 
@@ -354,9 +372,10 @@ namespace QuadeRio
                         if (!strChannel.ToLower().Contains("mdthreads"))
                         {
                             bool bl = true;
+                            FileStream fs = null;
                             try
                             {
-                                FileStream fs = new FileStream(srcMboxFiles[counter].ToString(), FileMode.Open, FileAccess.Read);
+                                fs = new FileStream(srcMboxFiles[counter].ToString(), FileMode.Open, FileAccess.Read);
                                 Aspose.Email.Storage.Mbox.MboxrdStorageReader reader = new Aspose.Email.Storage.Mbox.MboxrdStorageReader(fs, false);
                                 Aspose.Email.MailMessage message = reader.ReadNextMessage();
                                 if (message == null) { bl = false; }
@@ -364,6 +383,10 @@ namespace QuadeRio
 
                             }
                             catch { }
+                            finally
+                            {
+                                if (fs != null) fs.Close();
+                            }
 
                             if (c8bd5b4eb8e61c4214f03cad99e5a2d34 == true)
                                 break;
@@ -472,14 +495,19 @@ namespace QuadeRio
                                 BinaryReader rd = new BinaryReader(iStream);
 
                                 Aspose.Email.Storage.Mbox.MboxrdStorageReader reader = new Aspose.Email.Storage.Mbox.MboxrdStorageReader(iStream, false);
-                                ReadFolderStructure(9, reader, null, strExportFolder, srcMboxFiles[counter].ToString(), "", iStream, rd);
-
-                                iStream.Close();
-                                reader.Dispose();
+                                try
+                                {
+                                    ReadFolderStructure(9, reader, null, strExportFolder, srcMboxFiles[counter].ToString(), "", iStream, rd);
+                                }
+                                finally
+                                {
+                                    iStream.Close();
+                                    reader.Dispose();
+                                }
                             }
                         }
                     }
-                    catch { }
+                    catch { strNotConverted = strNotConverted + Environment.NewLine + " " + srcMboxFiles[counter]; }
 
                     // The increment sits outside the per-file try. A file that throws still
                     // advances the loop instead of being retried forever.
@@ -487,7 +515,8 @@ namespace QuadeRio
                 }
 
                 String strcstPath = ce871f348bf70fed79fdcae045246e7ae.Text;
-
+                // Set once the archive is written; the summary says so when it is not.
+                bool blTarWritten = false;
                 
                 try
                 {
@@ -505,7 +534,7 @@ namespace QuadeRio
                         strDirName = path.Substring(stringPosition + 1);
 
                         // Explorer later opens the parent folder, because the output root itself
-                        // is deleted after a successful archive.
+                        // is deleted after a successful archive when it held nothing before.
                         strcstPath = strNewpath;
                     }
 
@@ -551,10 +580,12 @@ namespace QuadeRio
                             if (success1 == true)
                             {
                                 SetLabel(-2);
+                                blTarWritten = true;
                                 // The output tree is deleted only after WriteTarGz reports
-                                // success. A failed unlock, add or write leaves the uncompressed
-                                // folders in place.
-                                Directory.Delete(path, true);
+                                // success, and only if the folder was empty before the run. A
+                                // failed unlock, add or write leaves the uncompressed folders in
+                                // place.
+                                if (blOutputWasEmpty) Directory.Delete(path, true);
                             }
                         }
                     }
@@ -570,6 +601,10 @@ namespace QuadeRio
                 // The message shows the output root path even after that folder has been replaced
                 // by the archive.
                 strMessaage = strMessaage + " Converted File Path: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
+                if (strNotConverted != string.Empty)
+                    strMessaage = strMessaage + Environment.NewLine + " Not converted:" + strNotConverted;
+                if (!blTarWritten)
+                    strMessaage = strMessaage + Environment.NewLine + " The tar.gz archive could not be created; the files stay in the folder.";
                 
                 fnc__50_f1_WriteFiles();
 
@@ -638,6 +673,8 @@ namespace QuadeRio
                 // The length is taken once and reused to cut each file path down to its relative
                 // form.
                 int source_string_length = strSourceDirectory.Length;                
+                // The files a failure skipped, named in the summary.
+                string strNotConverted = string.Empty;
 
                 int counter = 0;
 
@@ -719,10 +756,11 @@ namespace QuadeRio
                         else
                         {
                             bool bl = true;
+                            FileStream fs = null;
                             try
                             {
 
-                                FileStream fs = new FileStream(srcMboxFiles[counter].ToString(), FileMode.Open, FileAccess.Read);
+                                fs = new FileStream(srcMboxFiles[counter].ToString(), FileMode.Open, FileAccess.Read);
                                 Aspose.Email.Storage.Mbox.MboxrdStorageReader reader = new Aspose.Email.Storage.Mbox.MboxrdStorageReader(fs, false);
                                 Aspose.Email.MailMessage message = reader.ReadNextMessage();
                                 if (message == null) { bl = false; }
@@ -730,6 +768,10 @@ namespace QuadeRio
 
                             }
                             catch { }
+                            finally
+                            {
+                                if (fs != null) fs.Close();
+                            }
 
                             if (c8bd5b4eb8e61c4214f03cad99e5a2d34 == true)
                                 break;
@@ -844,15 +886,20 @@ namespace QuadeRio
                                 BinaryReader rd = new BinaryReader(iStream);
 
                                 Aspose.Email.Storage.Mbox.MboxrdStorageReader reader = new Aspose.Email.Storage.Mbox.MboxrdStorageReader(iStream, false);
-                                ReadFolderStructure(7, reader, null, strExportFolder, srcMboxFiles[counter].ToString(), "", iStream, rd);
-
-                                iStream.Close();
-                                reader.Dispose();
+                                try
+                                {
+                                    ReadFolderStructure(7, reader, null, strExportFolder, srcMboxFiles[counter].ToString(), "", iStream, rd);
+                                }
+                                finally
+                                {
+                                    iStream.Close();
+                                    reader.Dispose();
+                                }
                             }
                         }
                     }
 
-                    catch { }
+                    catch { strNotConverted = strNotConverted + Environment.NewLine + " " + srcMboxFiles[counter]; }
 
                     counter++;
                 }
@@ -871,6 +918,8 @@ namespace QuadeRio
                 else
                     strMessaage = "Conversion has been Completed!" + Environment.NewLine;
                 strMessaage = strMessaage + " Converted File Path: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
+                if (strNotConverted != string.Empty)
+                    strMessaage = strMessaage + Environment.NewLine + " Not converted:" + strNotConverted;
                 String strcstPath = ce871f348bf70fed79fdcae045246e7ae.Text;
 
                 fnc__50_f1_WriteFiles();

@@ -67,21 +67,23 @@ namespace QuadeRio
                 string strDstFile;
                 FileStream mboxInFile;
                 MboxrdStorageReader reader;
+                // The entries a failure skipped, named in the summary.
+                string strNotConverted = string.Empty;
                 string csvPath;
 
                 // Entries run in list order. srcMboxFile_Count is read once, so entries added
                 // during the run are not visited.
                 while (i < srcMboxFile_Count)
                 {
-                    // A failure in one entry is swallowed by the catch below and the loop moves
-                    // on. Only a break ends the run early.
+                    // A failure in one entry is caught below, which notes the entry for the
+                    // summary, and the loop moves on. Only a break ends the run early.
                     try
                     {
                         srcMboxFile = srcMboxFiles[i].ToString();
-                        // This is a case-insensitive substring test on the whole path, so ".csv"
-                        // in a folder name also sends the entry here. Every other entry goes to
-                        // the mbox/maildir branch.
-                        if (srcMboxFile.ToLower().Contains(".csv"))
+                        // This is a case-insensitive test of how the entry ends, so only a ".csv"
+                        // file comes here, whatever its folders are named. Every other entry goes
+                        // to the mbox/maildir branch.
+                        if (srcMboxFile.ToLower().EndsWith(".csv"))
                         {
                             if (c8bd5b4eb8e61c4214f03cad99e5a2d34 == true)
                             {
@@ -176,9 +178,10 @@ namespace QuadeRio
                         else
                         {
                             bool blMbox = true;
+                            FileStream mboxInFile1 = null;
                             try
                             {
-                                FileStream mboxInFile1 = new System.IO.FileStream(srcMboxFiles[i].ToString(), FileMode.Open, FileAccess.Read);
+                                mboxInFile1 = new System.IO.FileStream(srcMboxFiles[i].ToString(), FileMode.Open, FileAccess.Read);
                                 MboxrdStorageReader reader1 = new Aspose.Email.Storage.Mbox.MboxrdStorageReader(mboxInFile1, false);
                                 MailMessage message;
                                 message = reader1.ReadNextMessage();
@@ -191,6 +194,10 @@ namespace QuadeRio
                             }
                             catch
                             {
+                            }
+                            finally
+                            {
+                                if (mboxInFile1 != null) mboxInFile1.Close();
                             }
 
                             // The flag is checked only after the probe, so the current entry is
@@ -344,15 +351,21 @@ namespace QuadeRio
 
                                 reader = new Aspose.Email.Storage.Mbox.MboxrdStorageReader(mboxInFile, false);
 
-                                ReadFolderStructure(8, reader, null, strTmpPath, srcMboxFiles[i].ToString(), "", mboxInFile, binReader);
-
-                                mboxInFile.Close();
-                                reader.Dispose();
+                                try
+                                {
+                                    ReadFolderStructure(8, reader, null, strTmpPath, srcMboxFiles[i].ToString(), "", mboxInFile, binReader);
+                                }
+                                finally
+                                {
+                                    mboxInFile.Close();
+                                    reader.Dispose();
+                                }
                             }
                         }//else
                     }
                     catch
                     {
+                        strNotConverted = strNotConverted + "\n" + srcMboxFiles[i];
                     }
 
                     // This runs after the catch as well, so a failing entry never stalls the loop.
@@ -370,12 +383,14 @@ namespace QuadeRio
                 }
 
                 string strMessage;
-                // Entries skipped by the demo limit or by per-entry failures still produce the
-                // "Completed" text.
+                // Entries skipped by the demo limit still produce the "Completed" text; those a
+                // failure skipped are listed after it.
                 if (c8bd5b4eb8e61c4214f03cad99e5a2d34 == true) strMessage = "Portable Email Files Format Creation has been Cancelled Successfully.";
                 else strMessage = "Portable Email Files Format Creation has been Completed Successfully.";
 
                 strMessage = strMessage + "\n" + "Please check the created directory in " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
+                if (strNotConverted != string.Empty)
+                    strMessage = strMessage + "\n\n" + "Not converted:" + strNotConverted;
                 string strFolderDestination = ce871f348bf70fed79fdcae045246e7ae.Text;
                 c11a7366068d1f92dd0b34889d1de00ea();
 
@@ -432,13 +447,15 @@ namespace QuadeRio
                 string strDstFile;
                 FileStream mboxInFile;
                 MboxrdStorageReader reader;
+                // The entries a failure skipped, named in the summary.
+                string strNotConverted = string.Empty;
 
                 while (i < srcMboxFile_Count)
                 {
                     try
                     {
                         srcMboxFile = srcMboxFiles[i].ToString();
-                        if (srcMboxFile.ToLower().Contains(".csv"))
+                        if (srcMboxFile.ToLower().EndsWith(".csv"))
                         {                            
                             if (c8bd5b4eb8e61c4214f03cad99e5a2d34 == true)
                             {
@@ -513,9 +530,10 @@ namespace QuadeRio
                         else
                         {
                             bool blMbox = true;
+                            FileStream mboxInFile1 = null;
                             try
                             {
-                                FileStream mboxInFile1 = new System.IO.FileStream(srcMboxFiles[i].ToString(), FileMode.Open, FileAccess.Read);
+                                mboxInFile1 = new System.IO.FileStream(srcMboxFiles[i].ToString(), FileMode.Open, FileAccess.Read);
                                 MboxrdStorageReader reader1 = new Aspose.Email.Storage.Mbox.MboxrdStorageReader(mboxInFile1, false);
                                 MailMessage message;
                                 message = reader1.ReadNextMessage();
@@ -525,6 +543,10 @@ namespace QuadeRio
                             }
                             catch
                             {
+                            }
+                            finally
+                            {
+                                if (mboxInFile1 != null) mboxInFile1.Close();
                             }
 
                             // The flag is checked after the probe, and the break skips every
@@ -576,15 +598,21 @@ namespace QuadeRio
 
                                 reader = new Aspose.Email.Storage.Mbox.MboxrdStorageReader(mboxInFile, false);
 
-                                ReadFolderStructure(4, reader, null, strTmpPath, srcMboxFiles[i].ToString(), "", mboxInFile, binReader);
-
-                                mboxInFile.Close();
-                                reader.Dispose();
+                                try
+                                {
+                                    ReadFolderStructure(4, reader, null, strTmpPath, srcMboxFiles[i].ToString(), "", mboxInFile, binReader);
+                                }
+                                finally
+                                {
+                                    mboxInFile.Close();
+                                    reader.Dispose();
+                                }
                             }
                         }//else
                     }
                     catch
                     {
+                        strNotConverted = strNotConverted + "\n" + srcMboxFiles[i];
                     }
 
                     i++;
@@ -602,6 +630,8 @@ namespace QuadeRio
                 else strMessage = "Portable Email Files Format Creation has been Completed Successfully.";
 
                 strMessage = strMessage + "\n" + "Please check the created directory in " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
+                if (strNotConverted != string.Empty)
+                    strMessage = strMessage + "\n\n" + "Not converted:" + strNotConverted;
                 string strFolderDestination = ce871f348bf70fed79fdcae045246e7ae.Text;
                 c11a7366068d1f92dd0b34889d1de00ea();
 
@@ -650,6 +680,8 @@ namespace QuadeRio
                 string strDstFile;
                 FileStream mboxInFile;
                 MboxrdStorageReader reader;
+                // The entries a failure skipped, named in the summary.
+                string strNotConverted = string.Empty;
                 string csvPath;
 
                 while (i < srcMboxFile_Count)
@@ -657,7 +689,7 @@ namespace QuadeRio
                     try
                     {
                         srcMboxFile = srcMboxFiles[i].ToString();
-                        if (srcMboxFile.ToLower().Contains(".csv"))
+                        if (srcMboxFile.ToLower().EndsWith(".csv"))
                         {
                             if (c8bd5b4eb8e61c4214f03cad99e5a2d34 == true)
                             {
@@ -732,9 +764,10 @@ namespace QuadeRio
                         else
                         {
                             bool blMbox = true;
+                            FileStream mboxInFile1 = null;
                             try
                             {
-                                FileStream mboxInFile1 = new System.IO.FileStream(srcMboxFiles[i].ToString(), FileMode.Open, FileAccess.Read);
+                                mboxInFile1 = new System.IO.FileStream(srcMboxFiles[i].ToString(), FileMode.Open, FileAccess.Read);
                                 MboxrdStorageReader reader1 = new Aspose.Email.Storage.Mbox.MboxrdStorageReader(mboxInFile1, false);
                                 MailMessage message;
                                 message = reader1.ReadNextMessage();
@@ -744,6 +777,10 @@ namespace QuadeRio
                             }
                             catch
                             {
+                            }
+                            finally
+                            {
+                                if (mboxInFile1 != null) mboxInFile1.Close();
                             }
 
                             if (c8bd5b4eb8e61c4214f03cad99e5a2d34 == true) break;
@@ -864,15 +901,21 @@ namespace QuadeRio
 
                                 reader = new Aspose.Email.Storage.Mbox.MboxrdStorageReader(mboxInFile, false);
 
-                                ReadFolderStructure(3, reader, null, strTmpPath, srcMboxFiles[i].ToString(), "", mboxInFile, binReader);
-
-                                mboxInFile.Close();
-                                reader.Dispose();
+                                try
+                                {
+                                    ReadFolderStructure(3, reader, null, strTmpPath, srcMboxFiles[i].ToString(), "", mboxInFile, binReader);
+                                }
+                                finally
+                                {
+                                    mboxInFile.Close();
+                                    reader.Dispose();
+                                }
                             }
                         }//else
                     }
                     catch
                     {
+                        strNotConverted = strNotConverted + "\n" + srcMboxFiles[i];
                     }
 
                     i++;
@@ -883,6 +926,8 @@ namespace QuadeRio
                 else strMessage = "Portable Email Files Format Creation has been Completed Successfully.";
 
                 strMessage = strMessage + "\n" + "Please check the created directory in " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
+                if (strNotConverted != string.Empty)
+                    strMessage = strMessage + "\n\n" + "Not converted:" + strNotConverted;
                 string strFolderDestination = ce871f348bf70fed79fdcae045246e7ae.Text;
                 c11a7366068d1f92dd0b34889d1de00ea();
 
