@@ -289,8 +289,8 @@ namespace QuadeRio
                     blnCancelFlag = false;
                     this.cmbConversionType.Enabled = true;
 
-                    // Conversion types 0 and 5 keep the source selector disabled after a reset.
-                    if (intFormChoice == 0 || intFormChoice == 5)
+                    // Conversion types 0, 5 and 11 keep the source selector disabled after a reset.
+                    if (intFormChoice == 0 || intFormChoice == 5 || intFormChoice == 11)
                         this.cmbSourceType.Enabled = false;
                     else
                         this.cmbSourceType.Enabled = true;
@@ -299,10 +299,11 @@ namespace QuadeRio
 
                     this.browseBtn.Enabled = true;
 
-                    // Dropping the converter and zeroing the count lets the next run start from a
-                    // clean state.
+                    // Dropping the converter, zeroing the count and forgetting what was not
+                    // converted lets the next run start from a clean state.
                     converter = null;
                     Imported_Count = 0;
+                    lstNotConverted.Clear();
                 }
                 else
                 {
@@ -403,8 +404,8 @@ namespace QuadeRio
                     return;
                 }
 
-                // The hh field is the 12-hour clock and the format has no AM/PM marker.
-                string strDate = DateTime.Now.ToString("yyyy_MM_dd_hh_mm_ss");
+                // The HH field is the 24-hour clock.
+                string strDate = DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss");
                 string strPath = folderBrowserDialog4.SelectedPath.Replace('/', '\\');
                 strPath = strPath + "\\TAKE_OUT_OUTPUT_" + strDate;
 
@@ -421,7 +422,7 @@ namespace QuadeRio
                 this.txtDestinationDirectory.Text = string.Empty;
 
                 DateTime current = DateTime.Now;
-                string strDate = current.ToString("yyyy_MM_dd_hh_mm_ss");
+                string strDate = current.ToString("yyyy_MM_dd_HH_mm_ss");
                 string strFileName = "OutputFile" + strDate;
 
                 sfdOutputFile.FileName = strFileName;
@@ -665,7 +666,7 @@ namespace QuadeRio
                 strConversionFormat = "pst";
 
                 DateTime current = DateTime.Now;
-                string strDate = current.ToString("yyyy_MM_dd_hh_mm_ss");
+                string strDate = current.ToString("yyyy_MM_dd_HH_mm_ss");
                 string strFileName = "OutputFile" + strDate;
 
                 sfdOutputFile.FileName = strFileName;
@@ -681,7 +682,7 @@ namespace QuadeRio
             else
                 cmbSourceType.Enabled = true;
 
-            string strCurrentDate = DateTime.Now.ToString("yyyy_MM_dd_hh_mm_ss");
+            string strCurrentDate = DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss");
             string strPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop).Replace('/', '\\');
             // This folder is only shown as a default and is not created here; destBrowseBtn_Click
             // creates folders only for paths picked through its dialog.

@@ -105,13 +105,17 @@ namespace QuadeRio
                         string strVCard = strText.Substring(iStart, (iEnd - iStart) + "END:VCARD".Length);
                         strText = strText.Remove(0, iEnd);
 
+                        // A contact that throws is named in the run's log and the loop goes on
+                        // with the next one.
+                        try
+                        {
                         string saveString_VCard = System.IO.Path.GetTempPath();
 
                         saveString_VCard = saveString_VCard + "_VCard" + ".vcf";
                         if (File.Exists(saveString_VCard))
                             File.Delete(saveString_VCard);
 
-                        File.WriteAllBytes(saveString_VCard, System.Text.Encoding.ASCII.GetBytes(strVCard));
+                        File.WriteAllBytes(saveString_VCard, System.Text.Encoding.Default.GetBytes(strVCard));
                        
                         if (File.Exists(saveString_VCard))
                         {
@@ -640,7 +644,7 @@ namespace QuadeRio
                                     catch
                                     {
                                     }
-                                    structFormatTemp = "<p><b>Date</b>" + ": " + strFrom + "<br />";
+                                    structFormatTemp = "<p>";
 
                                     try
                                     {
@@ -878,7 +882,7 @@ namespace QuadeRio
                                     catch
                                     {
                                     }
-                                    structFormatTemp1 = "<p><b>Date</b>" + ": " + strFrom + "<br />";
+                                    structFormatTemp1 = "<p>";
 
                                     try
                                     {
@@ -967,7 +971,7 @@ namespace QuadeRio
                                     if (File.Exists(print_FolderPath))
                                         File.Delete(print_FolderPath);
                                     else
-                                        print_FolderPath = folderPath + @"\\" + num + ".pdf";
+                                        print_FolderPath = folderPath + @"\\" + num + ".xps";
 
                                     Aspose.Email.Printing.MailPrinter printer = new Aspose.Email.Printing.MailPrinter();
 
@@ -1046,7 +1050,7 @@ namespace QuadeRio
                                     catch
                                     {
                                     }
-                                    structFormatTemp1 = "<p><b>Date</b>" + ": " + strFrom + "<br />";
+                                    structFormatTemp1 = "<p>";
 
                                     try
                                     {
@@ -1210,7 +1214,7 @@ namespace QuadeRio
                                     catch
                                     {
                                     }
-                                    structFormatTemp1 = "<p><b>Date</b>" + ": " + strFrom + "<br />";
+                                    structFormatTemp1 = "<p>";
 
                                     try
                                     {
@@ -1299,7 +1303,7 @@ namespace QuadeRio
                                     if (File.Exists(rtf_FolderPath))
                                         File.Delete(rtf_FolderPath);
                                     else
-                                        rtf_FolderPath = folderPath + @"\\" + num + ".doc";
+                                        rtf_FolderPath = folderPath + @"\\" + num + ".rtf";
 
                                     officeConverter.ConvertFile(html_FolderPath, rtf_FolderPath, SautinSoft.UseOffice.eDirection.HTML_to_RTF);
 
@@ -1415,7 +1419,7 @@ namespace QuadeRio
                                     catch
                                     {
                                     }
-                                    structFormatTemp1 = "<p><b>Date</b>" + ": " + strFrom + "<br />";
+                                    structFormatTemp1 = "<p>";
 
                                     try
                                     {
@@ -1485,15 +1489,21 @@ namespace QuadeRio
                             {
                                 string strCsvRow = string.Empty;
                                 strCsvRow = getVCardString(mapiContact);
-                                File.AppendAllText(csvPath, "</p><hr></font>");
+                                File.AppendAllText(csvPath, Environment.NewLine);
                                 File.AppendAllText(csvPath, strCsvRow);
                             }
                             #endregion
                         }
+                        }
+                        catch (Exception ex)
+                        {
+                            lstNotConverted.Add(strTreePath + " : " + ex.Message);
+                        }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    lstNotConverted.Add(strTreePath + " : " + ex.Message);
                 }
                 #endregion
             }

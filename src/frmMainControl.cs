@@ -22,6 +22,8 @@ namespace QuadeRio
     {
         int NumberOfExportedMails;
         int DemoTotalMailExported;
+        // The files and contacts the run could not convert, named in its log and summary.
+        List<string> lstNotConverted = new List<string>();
         private MboxrdStorageWriter writer;
         UseOffice useOffice = null;
         
@@ -149,6 +151,7 @@ namespace QuadeRio
             // Text is replaced, so a second call measures the starred title and prepends more
             // stars.
             this.Text = finalDoller;
+            graphicsObj.Dispose();
         }
         #endregion
 
@@ -199,8 +202,8 @@ namespace QuadeRio
             saveFileDialog.InitialDirectory = txtTargetFolder.Text;
 
             strTargetDirectory = "Result";
-            // "hh" is the 12-hour clock hour.
-            string strDateTime = System.DateTime.Now.ToString("dd_MM_yyyy_hh_mm_ss");
+            // "HH" is the 24-hour clock hour.
+            string strDateTime = System.DateTime.Now.ToString("dd_MM_yyyy_HH_mm_ss");
             string targetFileName = "Result_" + strDateTime;
             saveFileDialog.FileName = targetFileName;
 
@@ -377,8 +380,8 @@ namespace QuadeRio
                                
                     
                     int itc = 0;
-                    // itc is advanced outside the try, so a file that throws is skipped and the
-                    // loop carries on with the next one.
+                    // itc is advanced outside the try, so a file that throws is skipped, named in
+                    // the log and the summary, and the loop carries on with the next one.
                     while (itc < srcMboxFiles.Count)
                     {
                         try
@@ -487,9 +490,10 @@ namespace QuadeRio
                                     // opening or reading throws, bl stays true and the file is
                                     // still read as mbox below.
                                     bool bl = true;
+                                    FileStream fs = null;
                                     try
                                     {
-                                        FileStream fs = new FileStream(srcMboxFiles[itc].ToString(), FileMode.Open, FileAccess.Read);
+                                        fs = new FileStream(srcMboxFiles[itc].ToString(), FileMode.Open, FileAccess.Read);
                                         MboxrdStorageReader reader = new MboxrdStorageReader(fs, false);
                                         //Reads the next message from the current position of the mbox storage.
                                         MailMessage msg = reader.ReadNextMessage();
@@ -501,6 +505,11 @@ namespace QuadeRio
                                     }
                                     catch
                                     {
+                                    }
+                                    finally
+                                    {
+                                        if (fs != null)
+                                            fs.Close();
                                     }
 
                                     Aspose.Email.Storage.Pst.FolderInfo fInfo = null;
@@ -614,24 +623,30 @@ namespace QuadeRio
                                     else
                                     {
                                         // The same stream backs both the binary reader and the
-                                        // mbox reader. It is closed only after ReadFolderStructure
-                                        // returns.
+                                        // mbox reader. It is closed after ReadFolderStructure,
+                                        // also when that throws.
                                         FileStream mboxrdFile = new FileStream(srcMboxFiles[itc].ToString(), FileMode.Open, FileAccess.Read);
 
                                         System.IO.BinaryReader brMboxrd = new BinaryReader(mboxrdFile);
                                         MboxrdStorageReader mboxrdStorageReader = new MboxrdStorageReader(mboxrdFile, false);
 
-                                        ReadFolderStructure(0, mboxrdStorageReader, fInfo, string.Empty, srcMboxFiles[itc].ToString()
-                                          , string.Empty, mboxrdFile, brMboxrd);
-
-                                        mboxrdFile.Close();
-                                        mboxrdStorageReader.Dispose();
+                                        try
+                                        {
+                                            ReadFolderStructure(0, mboxrdStorageReader, fInfo, string.Empty, srcMboxFiles[itc].ToString()
+                                              , string.Empty, mboxrdFile, brMboxrd);
+                                        }
+                                        finally
+                                        {
+                                            mboxrdFile.Close();
+                                            mboxrdStorageReader.Dispose();
+                                        }
                                     }
                                 }
                             }
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            lstNotConverted.Add(srcMboxFiles[itc].ToString() + " : " + ex.Message);
                         }
 
                         itc++;
@@ -649,6 +664,10 @@ namespace QuadeRio
 
                     msg1 = msg1 + Environment.NewLine
                         + "File saved as : " + txtTargetFolder.Text.Trim();
+
+                    if (lstNotConverted.Count > 0)
+                        msg1 = msg1 + Environment.NewLine + Environment.NewLine + "Not converted :"
+                            + Environment.NewLine + string.Join(Environment.NewLine, lstNotConverted.ToArray());
 
                     string strWorking_EnvironmentFolder = string.Empty;
                     // This keeps the target path up to and including its last backslash, so
@@ -696,8 +715,9 @@ namespace QuadeRio
 
         #region Method :: After Run :: Log And Temporary Files
         /// <summary>
-        /// Writes the run log that strTaskContent names (the result, the source files and the
-        /// output), then deletes the readers' temporary files and the empty folders below the output.
+        /// Writes the run log that strTaskContent names (the result, what was not converted, the
+        /// source files and the output), then deletes the readers' temporary files and the empty
+        /// folders below the output.
         /// </summary>
         private void DeleteMmapAndSwapFiles()
         {
@@ -712,6 +732,8 @@ namespace QuadeRio
                 List<string> lstLog = new List<string>();
                 lstLog.Add(strTaskCaption + "  " + DateTime.Now.ToString());
                 lstLog.Add(blStop ? "Operation Cancelled" : "Operation Completed");
+                foreach (string strNotConverted in lstNotConverted)
+                    lstLog.Add("Not converted: " + strNotConverted);
                 lstLog.Add("Source: " + strSourceDirectory);
                 foreach (object objFile in srcMboxFiles)
                     lstLog.Add("  " + objFile.ToString());

@@ -39,6 +39,30 @@ namespace QuadeRio.Tests
             }
         }
 
+        /// <summary>A card whose address cannot be read, then one with accented letters.</summary>
+        const string VCardsBadAndAccented =
+            "BEGIN:VCARD\r\nVERSION:2.1\r\nN;CHARSET=windows-1251:Card;Bad\r\nFN:Bad Card\r\nEMAIL;INTERNET:bad@card@example.com\r\nEND:VCARD\r\n" +
+            "BEGIN:VCARD\r\nVERSION:2.1\r\nN:\u00d6ster;Zo\u00eb\r\nFN:Zo\u00eb \u00d6ster\r\nEMAIL;INTERNET:zoe@example.com\r\nEND:VCARD\r\n";
+
+        [Fact]
+        public void PstRunKeepsGoingPastWhatFailsAndNamesIt()
+        {
+            string strFolder = Samples.Folder("Gone.mbox");
+            File.WriteAllText(Path.Combine(strFolder, "more.csv"), VCardsBadAndAccented);
+            string strPst = Path.Combine(Samples.Folder(), "Out.pst");
+            Runs.InConversionWindow(strFolder, frmControl =>
+            {
+                // The mailbox goes after it was chosen, before the run starts.
+                File.Delete(Path.Combine(strFolder, "Gone.mbox"));
+                Runs.Start(frmControl, 0, strPst);
+            });
+
+            Assert.Contains("Gone.mbox", Ui.Boxes[0]);
+            Assert.Contains("more.csv", Ui.Boxes[0]);
+            using (PersonalStorage pst = PersonalStorage.FromFile(strPst))
+                Assert.Contains("Zo\u00eb \u00d6ster", Folders(pst.RootFolder).SelectMany(f => f.GetContents()).Select(m => m.Subject));
+        }
+
         [Fact]
         public void StartWithoutOutputWarnsAndWritesNothing()
         {
