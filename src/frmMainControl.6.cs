@@ -39,8 +39,6 @@ namespace QuadeRio
                 // strSourceDirectory must be set before this runs. A null value throws here, and
                 // the outer catch shows the message.
                 int inSubLen = strSourceDirectory.Length;
-                // The files a failure skipped, named in the summary.
-                string strNotConverted = string.Empty;
 
                 for (Int32 i = 0; i < srcMboxFiles.Count; i++)
                 {
@@ -322,7 +320,7 @@ namespace QuadeRio
                             }
                         }
                     }
-                    catch { strNotConverted = strNotConverted + "\n" + srcMboxFiles[i]; }
+                    catch (Exception ex) { lstNotConverted.Add(srcMboxFiles[i] + " : " + ex.Message); }
                 }
 
                 string strMsg;
@@ -333,8 +331,8 @@ namespace QuadeRio
                     strMsg = "Process completed.";
 
                 strMsg = strMsg + "\n\nOutput Directory: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (strNotConverted != string.Empty)
-                    strMsg = strMsg + "\n\nNot converted:" + strNotConverted;
+                if (lstNotConverted.Count > 0)
+                    strMsg = strMsg + "\n\nNot converted:\n" + string.Join("\n", lstNotConverted.ToArray());
 
                 string OutPutPath = ce871f348bf70fed79fdcae045246e7ae.Text;
 
@@ -383,8 +381,6 @@ namespace QuadeRio
             try
             {
                 int inSubLen = strSourceDirectory.Length;
-                // The files a failure skipped, named in the summary.
-                string strNotConverted = string.Empty;
                 
                 for (Int32 i = 0; i < srcMboxFiles.Count; i++)
                 {
@@ -620,7 +616,7 @@ namespace QuadeRio
                             }
                         }
                     }
-                    catch { strNotConverted = strNotConverted + "\n" + srcMboxFiles[i]; }
+                    catch (Exception ex) { lstNotConverted.Add(srcMboxFiles[i] + " : " + ex.Message); }
                 }
 
                 string strMsg;
@@ -631,8 +627,8 @@ namespace QuadeRio
                     strMsg = "Process completed.";
 
                 strMsg = strMsg + "\n\nOutput Directory: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (strNotConverted != string.Empty)
-                    strMsg = strMsg + "\n\nNot converted:" + strNotConverted;
+                if (lstNotConverted.Count > 0)
+                    strMsg = strMsg + "\n\nNot converted:\n" + string.Join("\n", lstNotConverted.ToArray());
 
                 string OutPutPath = ce871f348bf70fed79fdcae045246e7ae.Text;
 
@@ -670,8 +666,6 @@ namespace QuadeRio
             try
             {
                 int inSubLen = strSourceDirectory.Length;
-                // The files a failure skipped, named in the summary.
-                string strNotConverted = string.Empty;
                 
                 for (Int32 i = 0; i < srcMboxFiles.Count; i++)
                 {
@@ -904,7 +898,7 @@ namespace QuadeRio
                             }
                         }
                     }
-                    catch { strNotConverted = strNotConverted + "\n" + srcMboxFiles[i]; }
+                    catch (Exception ex) { lstNotConverted.Add(srcMboxFiles[i] + " : " + ex.Message); }
                 }
 
                 string strMsg;
@@ -915,8 +909,8 @@ namespace QuadeRio
                     strMsg = "Process completed.";
 
                 strMsg = strMsg + "\n\nOutput Directory: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (strNotConverted != string.Empty)
-                    strMsg = strMsg + "\n\nNot converted:" + strNotConverted;
+                if (lstNotConverted.Count > 0)
+                    strMsg = strMsg + "\n\nNot converted:\n" + string.Join("\n", lstNotConverted.ToArray());
 
                 string OutPutPath = ce871f348bf70fed79fdcae045246e7ae.Text;
 

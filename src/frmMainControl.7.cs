@@ -32,8 +32,6 @@ namespace QuadeRio
             try
             {
                 int source_string_length = strSourceDirectory.Length;
-                // The files a failure skipped, named in the summary.
-                string strNotConverted = string.Empty;
 
                 // Each file has its own try block. An exception in one file skips only that file
                 // and the loop goes on.
@@ -301,7 +299,7 @@ namespace QuadeRio
                             }
                         }
                     }
-                    catch { strNotConverted = strNotConverted + Environment.NewLine + " " + srcMboxFiles[counter]; }
+                    catch (Exception ex) { lstNotConverted.Add(srcMboxFiles[counter] + " : " + ex.Message); }
                 }
 
                 String strMessaage = String.Empty;
@@ -312,8 +310,8 @@ namespace QuadeRio
                 else
                     strMessaage = "Conversion has been Completed!" + Environment.NewLine;
                 strMessaage = strMessaage + " Converted File Path: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (strNotConverted != string.Empty)
-                    strMessaage = strMessaage + Environment.NewLine + " Not converted:" + strNotConverted;
+                if (lstNotConverted.Count > 0)
+                    strMessaage = strMessaage + Environment.NewLine + " Not converted:" + Environment.NewLine + " " + string.Join(Environment.NewLine + " ", lstNotConverted.ToArray());
                 String strcstPath = ce871f348bf70fed79fdcae045246e7ae.Text;
                 
                 // fnc__50_f1_WriteFiles runs before any message box is shown. The summary dialogs
@@ -353,8 +351,6 @@ namespace QuadeRio
             try
             {
                 int source_string_length = strSourceDirectory.Length;
-                // The files a failure skipped, named in the summary.
-                string strNotConverted = string.Empty;
                 // Only an output folder that held nothing before the run is replaced by its
                 // archive; one that already holds other files, or a drive root, is kept.
                 bool blOutputWasEmpty = !Directory.Exists(ce871f348bf70fed79fdcae045246e7ae.Text) || Directory.GetFileSystemEntries(ce871f348bf70fed79fdcae045246e7ae.Text).Length == 0;
@@ -507,7 +503,7 @@ namespace QuadeRio
                             }
                         }
                     }
-                    catch { strNotConverted = strNotConverted + Environment.NewLine + " " + srcMboxFiles[counter]; }
+                    catch (Exception ex) { lstNotConverted.Add(srcMboxFiles[counter] + " : " + ex.Message); }
 
                     // The increment sits outside the per-file try. A file that throws still
                     // advances the loop instead of being retried forever.
@@ -601,8 +597,8 @@ namespace QuadeRio
                 // The message shows the output root path even after that folder has been replaced
                 // by the archive.
                 strMessaage = strMessaage + " Converted File Path: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (strNotConverted != string.Empty)
-                    strMessaage = strMessaage + Environment.NewLine + " Not converted:" + strNotConverted;
+                if (lstNotConverted.Count > 0)
+                    strMessaage = strMessaage + Environment.NewLine + " Not converted:" + Environment.NewLine + " " + string.Join(Environment.NewLine + " ", lstNotConverted.ToArray());
                 if (!blTarWritten)
                     strMessaage = strMessaage + Environment.NewLine + " The tar.gz archive could not be created; the files stay in the folder.";
                 
@@ -673,8 +669,6 @@ namespace QuadeRio
                 // The length is taken once and reused to cut each file path down to its relative
                 // form.
                 int source_string_length = strSourceDirectory.Length;                
-                // The files a failure skipped, named in the summary.
-                string strNotConverted = string.Empty;
 
                 int counter = 0;
 
@@ -899,7 +893,7 @@ namespace QuadeRio
                         }
                     }
 
-                    catch { strNotConverted = strNotConverted + Environment.NewLine + " " + srcMboxFiles[counter]; }
+                    catch (Exception ex) { lstNotConverted.Add(srcMboxFiles[counter] + " : " + ex.Message); }
 
                     counter++;
                 }
@@ -918,8 +912,8 @@ namespace QuadeRio
                 else
                     strMessaage = "Conversion has been Completed!" + Environment.NewLine;
                 strMessaage = strMessaage + " Converted File Path: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (strNotConverted != string.Empty)
-                    strMessaage = strMessaage + Environment.NewLine + " Not converted:" + strNotConverted;
+                if (lstNotConverted.Count > 0)
+                    strMessaage = strMessaage + Environment.NewLine + " Not converted:" + Environment.NewLine + " " + string.Join(Environment.NewLine + " ", lstNotConverted.ToArray());
                 String strcstPath = ce871f348bf70fed79fdcae045246e7ae.Text;
 
                 fnc__50_f1_WriteFiles();

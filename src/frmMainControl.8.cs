@@ -67,8 +67,6 @@ namespace QuadeRio
                 string strDstFile;
                 FileStream mboxInFile;
                 MboxrdStorageReader reader;
-                // The entries a failure skipped, named in the summary.
-                string strNotConverted = string.Empty;
                 string csvPath;
 
                 // Entries run in list order. srcMboxFile_Count is read once, so entries added
@@ -363,9 +361,9 @@ namespace QuadeRio
                             }
                         }//else
                     }
-                    catch
+                    catch (Exception ex)
                     {
-                        strNotConverted = strNotConverted + "\n" + srcMboxFiles[i];
+                        lstNotConverted.Add(srcMboxFiles[i] + " : " + ex.Message);
                     }
 
                     // This runs after the catch as well, so a failing entry never stalls the loop.
@@ -389,8 +387,8 @@ namespace QuadeRio
                 else strMessage = "Portable Email Files Format Creation has been Completed Successfully.";
 
                 strMessage = strMessage + "\n" + "Please check the created directory in " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (strNotConverted != string.Empty)
-                    strMessage = strMessage + "\n\n" + "Not converted:" + strNotConverted;
+                if (lstNotConverted.Count > 0)
+                    strMessage = strMessage + "\n\nNot converted:\n" + string.Join("\n", lstNotConverted.ToArray());
                 string strFolderDestination = ce871f348bf70fed79fdcae045246e7ae.Text;
                 c11a7366068d1f92dd0b34889d1de00ea();
 
@@ -447,8 +445,6 @@ namespace QuadeRio
                 string strDstFile;
                 FileStream mboxInFile;
                 MboxrdStorageReader reader;
-                // The entries a failure skipped, named in the summary.
-                string strNotConverted = string.Empty;
 
                 while (i < srcMboxFile_Count)
                 {
@@ -610,9 +606,9 @@ namespace QuadeRio
                             }
                         }//else
                     }
-                    catch
+                    catch (Exception ex)
                     {
-                        strNotConverted = strNotConverted + "\n" + srcMboxFiles[i];
+                        lstNotConverted.Add(srcMboxFiles[i] + " : " + ex.Message);
                     }
 
                     i++;
@@ -630,8 +626,8 @@ namespace QuadeRio
                 else strMessage = "Portable Email Files Format Creation has been Completed Successfully.";
 
                 strMessage = strMessage + "\n" + "Please check the created directory in " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (strNotConverted != string.Empty)
-                    strMessage = strMessage + "\n\n" + "Not converted:" + strNotConverted;
+                if (lstNotConverted.Count > 0)
+                    strMessage = strMessage + "\n\nNot converted:\n" + string.Join("\n", lstNotConverted.ToArray());
                 string strFolderDestination = ce871f348bf70fed79fdcae045246e7ae.Text;
                 c11a7366068d1f92dd0b34889d1de00ea();
 
@@ -680,8 +676,6 @@ namespace QuadeRio
                 string strDstFile;
                 FileStream mboxInFile;
                 MboxrdStorageReader reader;
-                // The entries a failure skipped, named in the summary.
-                string strNotConverted = string.Empty;
                 string csvPath;
 
                 while (i < srcMboxFile_Count)
@@ -913,9 +907,9 @@ namespace QuadeRio
                             }
                         }//else
                     }
-                    catch
+                    catch (Exception ex)
                     {
-                        strNotConverted = strNotConverted + "\n" + srcMboxFiles[i];
+                        lstNotConverted.Add(srcMboxFiles[i] + " : " + ex.Message);
                     }
 
                     i++;
@@ -926,8 +920,8 @@ namespace QuadeRio
                 else strMessage = "Portable Email Files Format Creation has been Completed Successfully.";
 
                 strMessage = strMessage + "\n" + "Please check the created directory in " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (strNotConverted != string.Empty)
-                    strMessage = strMessage + "\n\n" + "Not converted:" + strNotConverted;
+                if (lstNotConverted.Count > 0)
+                    strMessage = strMessage + "\n\nNot converted:\n" + string.Join("\n", lstNotConverted.ToArray());
                 string strFolderDestination = ce871f348bf70fed79fdcae045246e7ae.Text;
                 c11a7366068d1f92dd0b34889d1de00ea();
 

@@ -397,9 +397,9 @@ namespace QuadeRio
                             {
                                 string fName = srcMboxFiles[itc].ToString();
 
-                                // This matches ".csv" anywhere in the lower-cased path, not only
-                                // as the extension. All other files go to the mbox/maildir branch.
-                                if (fName.ToLower().Contains(".csv"))
+                                // A path ending in ".csv", in any case, is a contacts file. All
+                                // other files go to the mbox/maildir branch.
+                                if (fName.ToLower().EndsWith(".csv"))
                                 {
                                     // In demo mode the loop ends before the next CSV once five
                                     // mails count as exported. The mbox branch has no such check
