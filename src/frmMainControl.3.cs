@@ -74,7 +74,7 @@ namespace QuadeRio
                         string strFilesName = string.Empty;
                         DateTime tmDateTime = DateTime.Now;
                         string strTime = tmDateTime.ToString("yyyy_MM_dd_HH_mm_ss");
-                        strFilesName = "Extract_EmailsTo_PST_" + strTime + ".PST";
+                        strFilesName = "Extract_EmailsTo_PST_" + strTime + ".MBOX";
                         string strFullPath = folderPath + "\\" + strFilesName;
                         PstWriter = new MboxrdStorageWriter(strFullPath,false);
                     }
@@ -334,12 +334,6 @@ namespace QuadeRio
 
                                             strXMailMessageResult = System.Text.RegularExpressions.Regex.Replace(
                                                  strXMailMessageResult,
-                                                 @"NAME=""message.eml",
-                                                 "",
-                                                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-
-                                            strXMailMessageResult = System.Text.RegularExpressions.Regex.Replace(
-                                                 strXMailMessageResult,
                                                  @"NAME=""forwarded message.eml",
                                                  "",
                                                  System.Text.RegularExpressions.RegexOptions.IgnoreCase);
@@ -388,10 +382,10 @@ namespace QuadeRio
                                                         FileAttributes tmpAttributes = File.GetAttributes(strSMboxPath);
                                                         if ((tmpAttributes & FileAttributes.Directory) == FileAttributes.Directory)
                                                         {
-                                                            int io = strMboxPath.IndexOf('\\', strSourceDirectory.Length+1);
+                                                            int io = strMboxPath.IndexOf('\\', Math.Min(strSourceDirectory.Length + 1, strMboxPath.Length));
 
                                                             if (io == -1)
-                                                                io = strMboxPath.IndexOf('\\', strSMboxPath.Length);
+                                                                io = strMboxPath.Length;
 
                                                             if (io != -1)
                                                             {
@@ -439,6 +433,12 @@ namespace QuadeRio
                                                 }
                                              }
 
+                                            strXMailMessageResult = System.Text.RegularExpressions.Regex.Replace(
+                                                 strXMailMessageResult,
+                                                 @"NAME=""message.eml",
+                                                 "",
+                                                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+
                                             if (strXMailMessageResult.IndexOf("X-KLM-AttachmentNames:", 0) != -1)
                                             {
                                                 int n = 0;
@@ -452,7 +452,7 @@ namespace QuadeRio
 
                                                     string strSrcPath = string.Empty;
                                                     string strFileName = string.Empty;
-                                                    int iLeftQuots = idx + 17;
+                                                    int iLeftQuots = idx + "X-KLM-AttachmentNames:".Length;
                                                     int iRightQuots = strXMailMessageResult.IndexOf(':', iLeftQuots + 1);
 
                                                     if (iLeftQuots == -1 || iRightQuots == -1)
@@ -469,10 +469,10 @@ namespace QuadeRio
                                                     FileAttributes tmpAttributes = File.GetAttributes(strSMboxPath);
                                                     if ((tmpAttributes & FileAttributes.Directory) == FileAttributes.Directory)
                                                     {
-                                                        int io = strMboxPath.IndexOf('\\', strSourceDirectory.Length + 1);
+                                                        int io = strMboxPath.IndexOf('\\', Math.Min(strSourceDirectory.Length + 1, strMboxPath.Length));
 
                                                         if (io == -1)
-                                                            io = strMboxPath.IndexOf('\\', strSMboxPath.Length);
+                                                            io = strMboxPath.Length;
 
                                                         if (io != -1)
                                                         {
@@ -531,7 +531,7 @@ namespace QuadeRio
                                             {
                                                 try
                                                 {
-                                                    System.IO.File.WriteAllBytes(strSingleEmailOpFilePath, System.Text.Encoding.ASCII.GetBytes(strXMailMessageResult));
+                                                    System.IO.File.WriteAllBytes(strSingleEmailOpFilePath, System.Text.Encoding.UTF8.GetBytes(strXMailMessageResult));
                                                     objMessage_r = MailMessage.Load(strSingleEmailOpFilePath);
                                                     for(int zi=0;zi<lstAdditionalEmails.Count;zi++)
                                                     {
@@ -571,8 +571,8 @@ namespace QuadeRio
                                 opt.ConvertAsTnef = false;
 
                                 MailMessage objMailMessage = objMessage_w.ToMailMessage(opt);
-                                string tmpStr = objMessage_w.Body.Substring(0, 5);
-                                tmpStr = tmpStr.Trim();
+                                string tmpStr = objMessage_w.Body ?? string.Empty;
+                                tmpStr = tmpStr.Substring(0, Math.Min(5, tmpStr.Length)).Trim();
 
                                 if (tmpStr.Contains("JFIF"))
                                 {

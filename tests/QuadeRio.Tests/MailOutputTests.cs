@@ -18,13 +18,27 @@ namespace QuadeRio.Tests
         static readonly string[] arrInbox = { "Labelled message", "Report with attachment", "Third plain message" };
 
         /// <summary>
+        /// Mails the mbox reader rewrites before loading: one with a non-ASCII body and a message.eml part
+        /// whose file lies in ATTCH beside the mbox, one whose X-KLM-AttachmentNames header names a file in
+        /// XATTCHHMENTS, and one with a body shorter than five characters.
+        /// </summary>
+        const string strMarkedMbox =
+            "From ann@example.com Fri Jan 10 10:00:00 2020\nFrom: Ann <ann@example.com>\nSubject: Forward holder\n" +
+            "MIME-Version: 1.0\nContent-Type: multipart/mixed; boundary=\"b3\"\n\n--b3\nContent-Type: text/plain; charset=utf-8\n" +
+            "Content-Transfer-Encoding: 8bit\n\nGrüße aus Köln\n--b3\nContent-Type: message/rfc822; NAME=\"message.eml\"\n\n" +
+            "Subject: Inner\n\nInner body\n--b3--\n\n" +
+            "From ann@example.com Sat Jan 11 10:00:00 2020\nFrom: Ann <ann@example.com>\nSubject: Named attachments\n" +
+            "Content-Type: text/plain; charset=windows-1251\nX-KLM-AttachmentNames: notes.txt:0f8fad5b-d9cb-469f-a165-70867728950e\n\nNames body\n\n" +
+            "From ann@example.com Sun Jan 12 10:00:00 2020\nFrom: Ann <ann@example.com>\nSubject: Short\n\nHi\n\n";
+
+        /// <summary>
         /// Converts a new sample folder to the given type into a new output folder. Returns the files
         /// written: those below the output and those beside it, whose names the single-message reader
         /// builds from hidden-string tokens (GAPS §4). strMirror is the output's copy of the source folder.
         /// </summary>
-        static string[] Convert(int iType, out string strMirror)
+        static string[] Convert(int iType, out string strMirror, string strFolder = null)
         {
-            string strFolder = Samples.Folder();
+            strFolder = strFolder ?? Samples.Folder();
             string strOutput = Path.Combine(Path.GetTempPath(), "quaderio-out-" + Guid.NewGuid().ToString("N"));
             Runs.InConversionWindow(strFolder, frmControl => Runs.Start(frmControl, iType, strOutput.Replace('/', '\\')));
             strMirror = Path.Combine(strOutput, Path.GetFileName(strFolder));
@@ -71,6 +85,22 @@ namespace QuadeRio.Tests
         }
 
         [Fact]
+        public void EmlOutputKeepsNonAsciiAndShortMailsAndAddsTheFilesTheirMarkersName()
+        {
+            string strFolder = Samples.Folder("ATTCH/message.eml", "XATTCHHMENTS/notes.txt");
+            File.WriteAllText(Path.Combine(strFolder, "Marked.mbox"), strMarkedMbox);
+            File.WriteAllText(Path.Combine(strFolder, "ATTCH", "message.eml"), "Subject: Kept inner\r\n\r\nKept body\r\n");
+            File.WriteAllText(Path.Combine(strFolder, "XATTCHHMENTS", "notes.txt"), "Notes text");
+            Dictionary<string, MimeMessage> dictRead = Convert(2, out string strMirror, strFolder).Select(f => MimeMessage.Load(f)).ToDictionary(m => m.Subject);
+
+            Assert.Equal("Grüße aus Köln", dictRead["Forward holder"].TextBody.Trim());
+            using (StreamReader srKept = new StreamReader(((MimePart)dictRead["Forward holder"].Attachments.Single()).Content.Open()))
+                Assert.Contains("Kept body", srKept.ReadToEnd());
+            Assert.Equal("notes.txt", dictRead["Named attachments"].Attachments.Single().ContentDisposition.FileName);
+            Assert.Equal("Hi", dictRead["Short"].TextBody.Trim());
+        }
+
+        [Fact]
         public void HtmlOutputShowsTheHeaderBlockAndTheBody()
         {
             string[] arrTexts = Convert(3, out string strMirror).Select(File.ReadAllText).ToArray();
@@ -110,6 +140,16 @@ namespace QuadeRio.Tests
             Assert.Single(lstMailboxes, s => s.Contains("Single message"));
             Assert.Equal(new[] { "Grace Green", "Henry Hill" }, Assert.Single(lstMailboxes, s => s.Contains("Grace Green")));
             Assert.Equal(6, lstMailboxes.Sum(s => s.Length));
+        }
+
+        [Fact]
+        public void MboxOutputOfAnMboxAloneIsAnMboxFile()
+        {
+            string strFolder = Samples.Folder();
+            File.Delete(Path.Combine(strFolder, "Single.eml"));
+            File.Delete(Path.Combine(strFolder, "contacts.csv"));
+
+            Assert.EndsWith(".mbox", Assert.Single(Convert(4, out string strMirror, strFolder)).ToLowerInvariant());
         }
     }
 }
