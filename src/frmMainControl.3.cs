@@ -1127,6 +1127,8 @@ namespace QuadeRio
                                                 if (fileNameTmp != null)
                                                 {
                                                     fileNameTmp = AttachmentFileName(fileNameTmp);
+                                                    if (File.Exists(folderPath + "\\" + fileNameTmp))
+                                                        fileNameTmp = iEmailCount.ToString() + "_" + fileNameTmp;
                                                     item.Save(folderPath + "\\" + fileNameTmp);
 
                                                     var path = folderPath + "\\" + fileNameTmp;

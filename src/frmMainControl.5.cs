@@ -600,6 +600,9 @@ if(iSavingTypeToUse == 7)
 
 			strFileNameWithFullPath = GetAttachmentFileName(strFileNameWithFullPath);
 
+			if(File.Exists(folderPath + '\\' + strFileNameWithFullPath))
+				strFileNameWithFullPath = num.ToString() + A.c2d380f1e8563c3df441ae73455bc91f6.c19edea372b3fb8b09fa0645010dd2c1b(75) + strFileNameWithFullPath;
+
 			attachment.Save(folderPath + '\\' + strFileNameWithFullPath);
 
 			string strFileNameToAttach = folderPath + '\\' + strFileNameWithFullPath;

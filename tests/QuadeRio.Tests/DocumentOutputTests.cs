@@ -25,9 +25,9 @@ namespace QuadeRio.Tests
         static string MdthreadsFolder() => Samples.Folder(Path.Combine("mdthreads", "contacts.vcf"));
 
         /// <summary>Converts the folder to the given type from the window's Start into a new output folder; returns it.</summary>
-        static string Convert(string strFolder, int iType)
+        static string Convert(string strFolder, int iType, string strOutput = null)
         {
-            string strOutput = Path.Combine(Path.GetTempPath(), "quaderio-out-" + Guid.NewGuid().ToString("N"));
+            strOutput = strOutput ?? Path.Combine(Path.GetTempPath(), "quaderio-out-" + Guid.NewGuid().ToString("N"));
             Runs.InConversionWindow(strFolder, frmControl => Runs.Start(frmControl, iType, strOutput.Replace('/', '\\')));
             return strOutput;
         }
@@ -90,6 +90,28 @@ namespace QuadeRio.Tests
             string strWithAttachment = arrPdfs[Array.FindIndex(arrTexts, t => t.Contains("Report with attachment"))];
             Assert.Contains("report.txt", Run("pdfdetach", "-list \"" + strWithAttachment + "\""));
             Assert.All(arrPdfs.Where(f => f != strWithAttachment), f => Assert.StartsWith("0 embedded", Run("pdfdetach", "-list \"" + f + "\"")));
+        }
+
+        [Fact]
+        public void PdfLeavesAFileNamedAsAnEmbeddedAttachmentInTheOutputFolder()
+        {
+            string strFolder = Samples.Folder();
+            File.WriteAllText(Path.Combine(strFolder, "Report.eml"), "From: Ivy <ivy@example.com>\r\nSubject: Single report\r\nMIME-Version: 1.0\r\n" +
+                "Content-Type: multipart/mixed; boundary=\"b4\"\r\n\r\n--b4\r\nContent-Type: text/plain; charset=windows-1251\r\n\r\nIvy body\r\n" +
+                "--b4\r\nContent-Type: text/plain\r\nContent-Disposition: attachment; filename=\"report.txt\"\r\n\r\nreport text\r\n--b4--\r\n");
+            // A file of the user's beside the outputs of the single-message file and of the mbox.
+            string strOutput = Path.Combine(Path.GetTempPath(), "quaderio-out-" + Guid.NewGuid().ToString("N"));
+            string[] arrKept = { Path.Combine(strOutput, Path.GetFileName(strFolder), "report.txt"), Path.Combine(strOutput, Path.GetFileName(strFolder), "Inbox.mbox", "report.txt") };
+            foreach (string strKept in arrKept)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(strKept));
+                File.WriteAllText(strKept, "kept");
+            }
+            string[] arrPdfs = FilesStartingWith(Convert(strFolder, 5, strOutput), "%PDF");
+
+            Assert.All(arrKept, f => Assert.Equal("kept", File.ReadAllText(f)));
+            string strIvy = Assert.Single(arrPdfs, f => Run("pdftotext", "\"" + f + "\" -").Contains("Ivy body"));
+            Assert.Contains("report.txt", Run("pdfdetach", "-list \"" + strIvy + "\""));
         }
 
         [Fact]
