@@ -44,8 +44,8 @@ namespace QuadeRio
                         // class="emoji and leave " emoji1f603 behind. Removing the full string
                         // instead leaves only the closing quote.
                         CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("class="  + "\"" + "emoji emoji1f603", "");                    
-                        // The title attribute is respaced, not removed, so its text stays in the
-                        // output.
+                        // The title attribute is respaced here; an emoji title is removed further
+                        // down in its respaced form.
                         CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("title=", "title = ");
                         CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("&#x1f603;", "");
 
@@ -150,12 +150,13 @@ namespace QuadeRio
                         CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("GT_META_IMAGE: ", "");
 
 
-                        CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("title="  + "\"" + "emoji", "");
+                        CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("title = " + "\"" + "emoji", "");
                         CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("class=" + "\"" + "emoji", "");
 
-                        // Each entry matches as a substring, so it also cuts the front of any
-                        // longer code starting with the same digits. For example, "emoji-42
-                        // applied to "emoji-428 leaves 8.
+                        // Each entry matches as a substring, so it would also cut the front of any
+                        // longer code starting with the same digits; "emoji-428 is therefore
+                        // removed before "emoji-42, which would leave its 8.
+                        CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("\"emoji-428", "");
                         CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("\"emoji-42", "");
                         CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("\"emoji-175", "");
                         CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("\"emoji-240", "");
@@ -165,7 +166,6 @@ namespace QuadeRio
                         CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("\"emoji-317", "");
                         CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("\"emoji-319", "");
                         CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("\"emoji-325", "");
-                        CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("\"emoji-428", "");
                         CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("\"emoji-454", "");
                         CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("\"emoji-465", "");
                         CurrentExtractMessageBody = CurrentExtractMessageBody.Replace("\"emoji-474", "");

@@ -1108,47 +1108,54 @@ namespace QuadeRio
                                         string strFinalFilePath = folderPath + "\\" + "EMAIL_AND_ATTACHMENTS" + ".PDF";
                                         iTextSharp.text.pdf.PdfReader reader = new iTextSharp.text.pdf.PdfReader(strPdfFilePath);
                                         System.IO.FileStream fs = new System.IO.FileStream(strFinalFilePath, System.IO.FileMode.Create);
-
-                                        iTextSharp.text.pdf.PdfStamper stamper = new iTextSharp.text.pdf.PdfStamper(reader, fs);
-                                        iTextSharp.text.pdf.PdfWriter wr = stamper.Writer;
-                                        foreach (var item in passportB.Attachments)
+                                        try
                                         {
-
-                                            string fileNameTmp = string.Empty;
-                                            if (item.LongFileName != null)
-                                                fileNameTmp = item.LongFileName;
-                                            else if (item.DisplayName != null)
-                                                fileNameTmp = item.DisplayName;
-                                            else if (item.FileName != null)
-                                                fileNameTmp = item.FileName;
-
-                                            try
+                                            iTextSharp.text.pdf.PdfStamper stamper = new iTextSharp.text.pdf.PdfStamper(reader, fs);
+                                            iTextSharp.text.pdf.PdfWriter wr = stamper.Writer;
+                                            foreach (var item in passportB.Attachments)
                                             {
-                                                if (fileNameTmp != null)
+
+                                                string fileNameTmp = string.Empty;
+                                                if (item.LongFileName != null)
+                                                    fileNameTmp = item.LongFileName;
+                                                else if (item.DisplayName != null)
+                                                    fileNameTmp = item.DisplayName;
+                                                else if (item.FileName != null)
+                                                    fileNameTmp = item.FileName;
+
+                                                try
                                                 {
-                                                    fileNameTmp = AttachmentFileName(fileNameTmp);
-                                                    if (File.Exists(folderPath + "\\" + fileNameTmp))
-                                                        fileNameTmp = iEmailCount.ToString() + "_" + fileNameTmp;
-                                                    item.Save(folderPath + "\\" + fileNameTmp);
+                                                    if (fileNameTmp != null)
+                                                    {
+                                                        fileNameTmp = AttachmentFileName(fileNameTmp);
+                                                        if (File.Exists(folderPath + "\\" + fileNameTmp))
+                                                            fileNameTmp = iEmailCount.ToString() + "_" + fileNameTmp;
+                                                        item.Save(folderPath + "\\" + fileNameTmp);
 
-                                                    var path = folderPath + "\\" + fileNameTmp;
-                                                    var efs = iTextSharp.text.pdf.PdfFileSpecification.FileEmbedded(wr, path, path, null);
-                                                    wr.AddFileAttachment(path, efs);
+                                                        var path = folderPath + "\\" + fileNameTmp;
+                                                        var efs = iTextSharp.text.pdf.PdfFileSpecification.FileEmbedded(wr, path, path, null);
+                                                        wr.AddFileAttachment(path, efs);
 
-                                                    if (File.Exists(path))
-                                                        File.Delete(path);
+                                                        if (File.Exists(path))
+                                                            File.Delete(path);
+                                                    }
+
+
+
                                                 }
+                                                catch
+                                                {
 
-
-
+                                                }
                                             }
-                                            catch
-                                            {
 
-                                            }
+                                            stamper.Close();
                                         }
-
-                                        stamper.Close();
+                                        finally
+                                        {
+                                            fs.Close();
+                                            reader.Close();
+                                        }
 
                                         if (File.Exists(strFinalFilePath))
                                         {
@@ -1898,7 +1905,7 @@ namespace QuadeRio
         private static string AttachmentFileName(string name)
         {
             if (string.IsNullOrEmpty(name))
-                return name;
+                return "attachment";
             foreach (char c in Path.GetInvalidFileNameChars())
                 name = name.Replace(c, '_');
             if (name.Trim('.', ' ').Length == 0)

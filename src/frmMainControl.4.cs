@@ -17,6 +17,12 @@ namespace QuadeRio
         /// double quotes. Columns are fixed by position, so every block must always add the same
         /// number of fields, whether or not the contact has the data.
         /// </summary>
+        /// <summary>A contact's text for a quoted field: a double quote in it is doubled.</summary>
+        private static string CsvText(string strText)
+        {
+            return (strText ?? string.Empty).Replace("\"", "\"\"");
+        }
+
         private string getVCardString(MapiContact cloneContact)
         {
             string strRet = string.Empty;
@@ -33,11 +39,11 @@ namespace QuadeRio
                     // Concatenating a null string in C# adds nothing. A null name part therefore
                     // becomes an empty quoted field without throwing. For example, a contact with
                     // only GivenName "Ann" starts the row as "","Ann","","","",
-                    strRet = strRet + strInvertedComma + cloneContact.NameInfo.DisplayNamePrefix + strInvertedComma + strComma;
-                    strRet = strRet + strInvertedComma + cloneContact.NameInfo.GivenName + strInvertedComma + strComma;
-                    strRet = strRet + strInvertedComma + cloneContact.NameInfo.MiddleName + strInvertedComma + strComma;
-                    strRet = strRet + strInvertedComma + cloneContact.NameInfo.Surname + strInvertedComma + strComma;
-                    strRet = strRet + strInvertedComma + cloneContact.NameInfo.Generation + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.NameInfo.DisplayNamePrefix) + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.NameInfo.GivenName) + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.NameInfo.MiddleName) + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.NameInfo.Surname) + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.NameInfo.Generation) + strInvertedComma + strComma;
                 }
                 catch
                 {
@@ -50,9 +56,9 @@ namespace QuadeRio
 
                 try
                 {
-                    strRet = strRet + strInvertedComma + cloneContact.ProfessionalInfo.CompanyName + strInvertedComma + strComma;
-                    strRet = strRet + strInvertedComma + cloneContact.ProfessionalInfo.DepartmentName + strInvertedComma + strComma;
-                    strRet = strRet + strInvertedComma + cloneContact.ProfessionalInfo.Title + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.ProfessionalInfo.CompanyName) + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.ProfessionalInfo.DepartmentName) + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.ProfessionalInfo.Title) + strInvertedComma + strComma;
                 }
                 catch
                 {
@@ -65,7 +71,7 @@ namespace QuadeRio
                 // city, state, postal code and country fields that follow.
                 try
                 {
-                    strRet = strRet + strInvertedComma + cloneContact.PhysicalAddresses.WorkAddress.Street + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.PhysicalAddresses.WorkAddress.Street) + strInvertedComma + strComma;
                 }
                 catch
                 {
@@ -77,10 +83,10 @@ namespace QuadeRio
                 strRet = strRet + strComma;
                 try
                 {
-                    strRet = strRet + strInvertedComma + cloneContact.PhysicalAddresses.WorkAddress.City + strInvertedComma + strComma;
-                    strRet = strRet + strInvertedComma + cloneContact.PhysicalAddresses.WorkAddress.StateOrProvince + strInvertedComma + strComma;
-                    strRet = strRet + strInvertedComma + cloneContact.PhysicalAddresses.WorkAddress.PostalCode + strInvertedComma + strComma;
-                    strRet = strRet + strInvertedComma + cloneContact.PhysicalAddresses.WorkAddress.Country + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.PhysicalAddresses.WorkAddress.City) + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.PhysicalAddresses.WorkAddress.StateOrProvince) + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.PhysicalAddresses.WorkAddress.PostalCode) + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.PhysicalAddresses.WorkAddress.Country) + strInvertedComma + strComma;
                 }
                 catch
                 {
@@ -92,7 +98,7 @@ namespace QuadeRio
 
                 try
                 {
-                    strRet = strRet + strInvertedComma + cloneContact.PhysicalAddresses.HomeAddress.Street + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.PhysicalAddresses.HomeAddress.Street) + strInvertedComma + strComma;
                 }
                 catch
                 {
@@ -102,10 +108,10 @@ namespace QuadeRio
                 strRet = strRet + strComma;
                 try
                 {
-                    strRet = strRet + strInvertedComma + cloneContact.PhysicalAddresses.HomeAddress.City + strInvertedComma + strComma;
-                    strRet = strRet + strInvertedComma + cloneContact.PhysicalAddresses.HomeAddress.StateOrProvince + strInvertedComma + strComma;
-                    strRet = strRet + strInvertedComma + cloneContact.PhysicalAddresses.HomeAddress.PostalCode + strInvertedComma + strComma;
-                    strRet = strRet + strInvertedComma + cloneContact.PhysicalAddresses.HomeAddress.Country + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.PhysicalAddresses.HomeAddress.City) + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.PhysicalAddresses.HomeAddress.StateOrProvince) + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.PhysicalAddresses.HomeAddress.PostalCode) + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.PhysicalAddresses.HomeAddress.Country) + strInvertedComma + strComma;
                 }
                 catch
                 {
@@ -126,16 +132,22 @@ namespace QuadeRio
                 strRet = strRet + strComma;
                 strRet = strRet + strComma;
 
-                // Fax and business phone share one try block. If BusinessFax is null, both fields
-                // come out empty, even if a business phone number exists.
+                // Fax and business phone have a try block each, so a contact with no BusinessFax
+                // still keeps its business phone number.
                 try
                 {
-                    strRet = strRet + strInvertedComma + cloneContact.ElectronicAddresses.BusinessFax.FaxNumber + strInvertedComma + strComma;
-                    strRet = strRet + strInvertedComma + cloneContact.Telephones.BusinessTelephoneNumber + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.ElectronicAddresses.BusinessFax.FaxNumber) + strInvertedComma + strComma;
                 }
                 catch
                 {
                     strRet = strRet + strInvertedComma + strInvertedComma + strComma;
+                }
+                try
+                {
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.Telephones.BusinessTelephoneNumber) + strInvertedComma + strComma;
+                }
+                catch
+                {
                     strRet = strRet + strInvertedComma + strInvertedComma + strComma;
                 }
 
@@ -147,7 +159,7 @@ namespace QuadeRio
 
                 try
                 {
-                    strRet = strRet + strInvertedComma + cloneContact.Telephones.HomeTelephoneNumber + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.Telephones.HomeTelephoneNumber) + strInvertedComma + strComma;
                 }
                 catch
                 {
@@ -158,7 +170,7 @@ namespace QuadeRio
 
                 try
                 {
-                    strRet = strRet + strInvertedComma + cloneContact.Telephones.MobileTelephoneNumber + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.Telephones.MobileTelephoneNumber) + strInvertedComma + strComma;
                 }
                 catch
                 {
@@ -190,7 +202,7 @@ namespace QuadeRio
                 {
                     // A null Email1 throws here, and the catch keeps the column with an empty
                     // quoted field.
-                    strRet = strRet + strInvertedComma + cloneContact.ElectronicAddresses.Email1.EmailAddress + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.ElectronicAddresses.Email1.EmailAddress) + strInvertedComma + strComma;
                 }
                 catch
                 {
@@ -229,7 +241,7 @@ namespace QuadeRio
                 {
                     // Notes is the last field. Like every other field it is followed by a comma,
                     // so the row always ends with a comma.
-                    strRet = strRet + strInvertedComma + cloneContact.PersonalInfo.Notes + strInvertedComma + strComma;
+                    strRet = strRet + strInvertedComma + CsvText(cloneContact.PersonalInfo.Notes) + strInvertedComma + strComma;
                 }
                 catch
                 {
@@ -271,8 +283,8 @@ namespace QuadeRio
                     messageSubject = currentMessage.Subject.ToString();
 
                     // These replacements turn characters that Windows does not allow in file
-                    // names, plus tab and newline, into underscores. For example, the subject "Re:
-                    // a/b" becomes "Re_ a_b".
+                    // names, control characters (tab, newline, carriage return) among them, into
+                    // underscores. For example, the subject "Re: a/b" becomes "Re_ a_b".
                     messageSubject = messageSubject.Replace(':', '_');
                     messageSubject = messageSubject.Replace('*', '_');
                     messageSubject = messageSubject.Replace('?', '_');
@@ -284,6 +296,7 @@ namespace QuadeRio
                     messageSubject = messageSubject.Replace('/', '_');
                     messageSubject = messageSubject.Replace('\t', '_');
                     messageSubject = messageSubject.Replace('\n', '_');
+                    messageSubject = System.Text.RegularExpressions.Regex.Replace(messageSubject, @"\p{Cc}", "_");
                 }
             }
             catch
@@ -308,6 +321,7 @@ namespace QuadeRio
                     messageFrom = messageFrom.Replace('/', '_');
                     messageFrom = messageFrom.Replace('\t', '_');
                     messageFrom = messageFrom.Replace('\n', '_');
+                    messageFrom = System.Text.RegularExpressions.Regex.Replace(messageFrom, @"\p{Cc}", "_");
                 }
             }
             catch
@@ -322,8 +336,8 @@ namespace QuadeRio
                 messageDateMonth = currentMessage.Date.Month.ToString();
                 messageDateYear = currentMessage.Date.Year.ToString();
 
-                // Patterns 6 and 7 join the hour and minute with no separator. Because nothing is
-                // padded, 14:05 becomes "145".
+                // Patterns 6 and 7 join the hour and minute with no separator, so they pad both
+                // to two digits there: 14:05 becomes "1405" and 1:45 "0145".
                 messageDateHour = currentMessage.Date.Hour.ToString();
                 messageDateMinute = currentMessage.Date.Minute.ToString();
                 messageDateSecond = currentMessage.Date.Second.ToString();
@@ -383,13 +397,13 @@ namespace QuadeRio
             {
                 // 7. Year_Month_Day_HourMinute
                 retName = messageDateYear + "_" + messageDateMonth + "_" + messageDateDay + "_" +
-                          messageDateHour + messageDateMinute;
+                          messageDateHour.PadLeft(2, '0') + messageDateMinute.PadLeft(2, '0');
             }
             else if (cc8a57b9fa09ec207932643975967a910 == 7)
             {
                 // 8. Sender_Year_Month_Day_HourMinute
                 retName = messageFrom + "_" + messageDateYear + "_" + messageDateMonth + "_" + messageDateDay + "_" +
-                          messageDateHour + messageDateMinute;
+                          messageDateHour.PadLeft(2, '0') + messageDateMinute.PadLeft(2, '0');
             }
             else if (cc8a57b9fa09ec207932643975967a910 == 8)
             {

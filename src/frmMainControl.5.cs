@@ -37,8 +37,8 @@ namespace QuadeRio
         private static string GetAttachmentFileName(string strFileName)
         {
             string strLeaf = Path.GetFileName(strFileName);
-            if(strLeaf == "." || strLeaf == "..")
-                return String.Empty;
+            if(String.IsNullOrEmpty(strLeaf) || strLeaf == "." || strLeaf == "..")
+                return "attachment";
             return strLeaf;
         }
 
@@ -573,6 +573,8 @@ if(iSavingTypeToUse == 7)
 
 			PdfReader pdfReader = new PdfReader(strOutPutFolder);
 			FileStream fStream = new FileStream(strfileOutput, FileMode.Create);
+			try
+			{
 			PdfStamper pdfStamper = new PdfStamper(pdfReader, fStream);
 			PdfWriter pdfWriter = pdfStamper.Writer;
 
@@ -622,6 +624,12 @@ File.Delete(strFileNameToAttach);
 
 	//Flush and close PDF Document
 	pdfStamper.Close();
+			}
+			finally
+			{
+				fStream.Close();
+				pdfReader.Close();
+			}
 
 				if(File.Exists(strfileOutput) == true)
 				{
