@@ -16,6 +16,8 @@ namespace QuadeRio
 		{
 			try
 			{
+				// Declared here so that the catch below closes it as well.
+				FileStream fileStream = null;
 				try
 				{
 					bool result = false;
@@ -33,7 +35,7 @@ namespace QuadeRio
 					int num6;
 					if ((attributes & FileAttributes.Directory) != FileAttributes.Directory)
 					{
-						FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
+						fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 						BinaryReader binaryReader = new BinaryReader(fileStream);
 						MboxrdStorageReader mboxrdStorageReader = new MboxrdStorageReader(fileStream, false);
 						MailMessage mailMessage = mboxrdStorageReader.ReadNextMessage();
@@ -139,17 +141,19 @@ namespace QuadeRio
 								}
 								num2++;
 								this.SetMessages(num2, text);
-								try
-								{
-									mailMessage = mboxrdStorageReader.ReadNextMessage();
-								}
-								catch
-								{
-									mailMessage = mboxrdStorageReader.ReadNextMessage();
-								}
 							}
 							catch
 							{
+							}
+							// The next message is read after the per-message catch; a read that
+							// fails twice ends the scan through the catch below.
+							try
+							{
+								mailMessage = mboxrdStorageReader.ReadNextMessage();
+							}
+							catch
+							{
+								mailMessage = mboxrdStorageReader.ReadNextMessage();
 							}
 						}
 						this.SetMessages();
@@ -176,6 +180,10 @@ namespace QuadeRio
 				}
 				catch
 				{
+					if (fileStream != null)
+					{
+						fileStream.Close();
+					}
 					this.SetMessages();
 					this.DisplayProgress(null, -1);
 				}

@@ -27,6 +27,8 @@ namespace QuadeRio
         //Interpret MBOX Files to fill DataGridView - Inbox Screen
         private void Interpret_File()
         {
+            // The mailbox stream, declared here so that the outer catch closes it as well.
+            System.IO.FileStream iStream = null;
             try
             {
                 // position is the stream offset where the previous message's chunk ended. It
@@ -85,10 +87,9 @@ namespace QuadeRio
                             if (File.Exists(_templocation))
                                 File.Delete(_templocation);
 
-                            // Encoding.ASCII writes every character above 127 as '?', so the card
-                            // text written here is seven-bit even though the file was decoded with
-                            // the system code page.
-                            File.WriteAllBytes(_templocation, System.Text.Encoding.ASCII.GetBytes(vars));
+                            // Written as UTF-8, which the parser reads back, so characters above 127
+                            // keep their value.
+                            File.WriteAllBytes(_templocation, System.Text.Encoding.UTF8.GetBytes(vars));
                             if (File.Exists(_templocation))
                             {
                                 ContactsClass item = new ContactsClass();
@@ -374,7 +375,7 @@ namespace QuadeRio
                         ClearDG();
                         IsVCFFile = false;
                         //File Stream
-                        System.IO.FileStream iStream =
+                        iStream =
                             new System.IO.FileStream(CurrFile, System.IO.FileMode.Open,
                         System.IO.FileAccess.Read);
 
@@ -398,7 +399,7 @@ namespace QuadeRio
                                 break;
                             }
                             // Exceptions while handling one message are swallowed here, and the
-                            // loop condition is tested again.
+                            // next message is read below.
                             try
                             {
                                 
@@ -555,23 +556,22 @@ namespace QuadeRio
                                 }
                                 if (File.Exists(TempFile))
                                     File.Delete(TempFile);
-
-
-                                // A failed read is retried once before the exception reaches the
-                                // per-message catch below.
-                                try
-                                {
-
-                                    Message = mboxStorageReader.ReadNextMessage();
-                                }
-                                catch
-                                {
-                                    Message = mboxStorageReader.ReadNextMessage();
-                                }
                             }
 
                             catch { }
 
+                            // The next message is read after the per-message catch, so a message
+                            // that fails above is passed over. A failed read is retried once; a
+                            // second failure ends the reading through the outer catch.
+                            try
+                            {
+
+                                Message = mboxStorageReader.ReadNextMessage();
+                            }
+                            catch
+                            {
+                                Message = mboxStorageReader.ReadNextMessage();
+                            }
                         }
                         iStream.Close();
                         mboxStorageReader.Dispose();
@@ -632,7 +632,7 @@ namespace QuadeRio
                                             File.Delete(_templocation);
 
 
-                                        File.WriteAllBytes(_templocation, System.Text.Encoding.ASCII.GetBytes(vars));
+                                        File.WriteAllBytes(_templocation, System.Text.Encoding.UTF8.GetBytes(vars));
                                         if (File.Exists(_templocation))
                                         {
                                             ContactsClass item = new ContactsClass();
@@ -916,7 +916,9 @@ namespace QuadeRio
             catch
             {
                 // The same two calls run when an exception escapes the work above, so the UI is
-                // re-enabled on failure as well.
+                // re-enabled on failure as well, and an open mailbox is closed.
+                if (iStream != null)
+                    iStream.Close();
                 EnableUI();
                 UpdateProgress(null, -1);
             }

@@ -87,11 +87,13 @@ namespace QuadeRio
 
         void m_Convert()
         {
+            // Declared here so that the outer catch closes it as well.
+            FileStream objFileStream = null;
             try
             {
 
                 Aspose.Email.MailMessage objmessage = null;
-                FileStream objFileStream = new FileStream(m_OutputFileLocation, FileMode.Open, FileAccess.Read);
+                objFileStream = new FileStream(m_OutputFileLocation, FileMode.Open, FileAccess.Read);
                 BinaryReader objreader = new BinaryReader(objFileStream);
                 Aspose.Email.Storage.Mbox.MboxrdStorageReader reader = new Aspose.Email.Storage.Mbox.MboxrdStorageReader(objFileStream, false);
 
@@ -431,8 +433,7 @@ namespace QuadeRio
                         if (AddMailFlag == true)
                             Count++;
                         m_SetProgress(Count);
-                        // A failed read is retried once before the error reaches the catch around
-                        // the loop.
+                        // A failed read is retried once before the error reaches the catch below.
                         try
                         {
                             message = reader.ReadNextMessage();
@@ -442,7 +443,12 @@ namespace QuadeRio
                             message = reader.ReadNextMessage();
                         }
                     }
-                    catch { }
+                    // A step that fails leaves the count short of the clicked row, so the scan
+                    // ends here rather than handling the same message again.
+                    catch
+                    {
+                        break;
+                    }
                 }
                 // The temp file is deleted only after the loop. m_CurrentMessage stays null when
                 // the scan ends without reaching m_RowIndex, for example when m_Convertcomplete
@@ -454,7 +460,11 @@ namespace QuadeRio
                 DisplayMail(m_RowIndex);
                 
             }
-            catch { }
+            catch
+            {
+                if (objFileStream != null)
+                    objFileStream.Close();
+            }
         }
         /// <summary>
         /// A click on the row being loaded is ignored while the worker is still alive. A click on
@@ -518,8 +528,8 @@ namespace QuadeRio
             catch { }
         }
         /// <summary>
-        /// While m_ConvertThread is alive the click is refused. That thread is paused for as long
-        /// as the error box is open and resumed after it closes.
+        /// While m_ConvertThread is alive the click is refused. That thread goes on while the error
+        /// box is open: it is not suspended, as it may hold a lock.
         /// </summary>
         private void DisplayClickedMail(int a_index)
         {
@@ -529,12 +539,9 @@ namespace QuadeRio
                 {
                     if (m_ConvertThread.IsAlive)
                     {
-                        m_ConvertThread.Suspend();
-
                         string strmessage = StringDecryption.Field_2;
                         MessageBoxButtons btnmessage = MessageBoxButtons.OK;
                         DialogResult result = MessageBox.Show(strmessage, m_wndow_caption, btnmessage, MessageBoxIcon.Error);
-                        m_ConvertThread.Resume();
                         return;
                     }
                 }

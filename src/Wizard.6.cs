@@ -85,6 +85,8 @@ namespace QuadeRio
                         {
                             c20a4d892bc78894b2d2179c46576e4b3.Navigate("about:blank");
                             HtmlDocument doc = c20a4d892bc78894b2d2179c46576e4b3.Document.OpenNew(false);
+                            // In design mode the browser runs none of the mail's scripts.
+                            doc.DomDocument.GetType().InvokeMember("designMode", System.Reflection.BindingFlags.SetProperty, null, doc.DomDocument, new object[] { "On" });
                             c20a4d892bc78894b2d2179c46576e4b3.Document.Write(msg.BodyHtml);
                             c20a4d892bc78894b2d2179c46576e4b3.Refresh();
                             if (msg.BodyHtml.ToString().Trim() != String.Empty) //if empty it will remain the text body
@@ -209,7 +211,9 @@ namespace QuadeRio
 				}
 				catch // for saved file
 				{
-
+					// The file could not be shown, so the previous message's fields are cleared.
+					cd1612d889e2178260f89e019a63df3c2.Text = cdedee57cbd23f0c01ad54335a949ff02.Text = c549212082254d0e2261356444aa38e42.Text = cc4928ea68b30d62fb2a61838b1f101c4.Text = string.Empty;
+					c20b34f98de37282e4baa642fe6dbf835.Items.Clear();
 				}
 			}
 			
@@ -277,12 +281,14 @@ namespace QuadeRio
 									c20a4d892bc78894b2d2179c46576e4b3.Navigate("about:blank");
 									HtmlDocument doc = c20a4d892bc78894b2d2179c46576e4b3.Document.OpenNew(false);
 									c20a4d892bc78894b2d2179c46576e4b3.ScriptErrorsSuppressed = true;
+									// In design mode the browser runs none of the mail's scripts.
+									doc.DomDocument.GetType().InvokeMember("designMode", System.Reflection.BindingFlags.SetProperty, null, doc.DomDocument, new object[] { "On" });
 
 									#region new body parsing
 
-									string tryFormat = msg.Body.Length > 5 ? msg.Body.Substring(0, 5) : msg.Body;
-									tryFormat = tryFormat.Trim();
-									if (tryFormat.Contains("<html"))
+									string tryFormat = msg.Body.TrimStart();
+									tryFormat = tryFormat.Length > 5 ? tryFormat.Substring(0, 5) : tryFormat;
+									if (tryFormat.ToLower().Contains("<html"))
 										c20a4d892bc78894b2d2179c46576e4b3.Document.Write(msg.Body);
 									else 									
 										c20a4d892bc78894b2d2179c46576e4b3.Document.Write(msg.BodyHtml);

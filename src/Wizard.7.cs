@@ -40,11 +40,8 @@ namespace QuadeRio
 
         private void btnConfirm_Click(object sender, EventArgs e)
         {
-            // The worker thread is paused only while the question is open. It is checked again
-            // afterwards because it can end while the dialog is showing.
-            if (c6183613ee0605fc12301cbe81bfefc02 != null && c6183613ee0605fc12301cbe81bfefc02.IsAlive)
-                c6183613ee0605fc12301cbe81bfefc02.Suspend();
-
+            // The worker thread is not paused while the question is open: a thread suspended
+            // while it holds a lock could block this thread. It reads the flag before each message.
             string message = "MESSAGE_PLACEHOLDER";
             DialogResult result = MessageBox.Show(message, this.cdda492368cc7598108a7615a075b1650, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 
@@ -53,9 +50,6 @@ namespace QuadeRio
                 ca56fff1b0d253988fec0f3168e1574a8 = true;
             else
                 ca56fff1b0d253988fec0f3168e1574a8 = false;
-
-            if (c6183613ee0605fc12301cbe81bfefc02 != null && c6183613ee0605fc12301cbe81bfefc02.IsAlive)
-                c6183613ee0605fc12301cbe81bfefc02.Resume();
         }
 
         private void btnBrowse_Click(object sender, EventArgs e)
@@ -116,12 +110,10 @@ namespace QuadeRio
                 &&
                 c6183613ee0605fc12301cbe81bfefc02.IsAlive)
             {
-                // The running worker is paused while the warning is shown. A second conversion
-                // cannot start until it ends.
-                c6183613ee0605fc12301cbe81bfefc02.Suspend();
+                // The running worker goes on while the warning is shown (it is not suspended, as
+                // it may hold a lock). A second conversion cannot start until it ends.
                 string message = StringManagement.returnSpecificString(this.ce6e8d3c0e4cff88f1d220431a2281a25, 314);
                 DialogResult resultOP = MessageBox.Show(message, this.cdda492368cc7598108a7615a075b1650, MessageBoxButtons.OK, MessageBoxIcon.Stop);
-                c6183613ee0605fc12301cbe81bfefc02.Resume();
 
 
                 return;
@@ -384,8 +376,8 @@ namespace QuadeRio
         private void getTreeViewNodes(string strPath, TreeNode treeLocalNodes)
         {
 
-            // The first exception abandons this level, for example access denied inside
-            // AllDirectories. Nodes added before it remain.
+            // The first exception abandons this level, for example when the folder itself cannot
+            // be listed. Nodes added before it remain.
             try
             {
                 string strFile = string.Empty;
@@ -465,8 +457,18 @@ namespace QuadeRio
                     // or .sbd file or carries an encoding marker. Otherwise it is left out with
                     // its whole subtree. Probing can read up to 5000 bytes from every file until
                     // one matches.
-                    string[] strFiles = Directory.GetFiles
-                        (strFile, "*.*", System.IO.SearchOption.AllDirectories);
+                    // A subfolder that cannot be listed is left out alone; its siblings are still
+                    // listed.
+                    string[] strFiles;
+                    try
+                    {
+                        strFiles = Directory.GetFiles
+                            (strFile, "*.*", System.IO.SearchOption.AllDirectories);
+                    }
+                    catch
+                    {
+                        continue;
+                    }
 
 
                     if (strFiles.Length > 0)

@@ -36,7 +36,14 @@ namespace QuadeRio
 	                string processName = process.ProcessName.ToLower();
 	                if (processName.Contains(
 	                    A.c2d380f1e8563c3df441ae73455bc91f6.c19edea372b3fb8b09fa0645010dd2c1b(14627)))
-	                    process.Kill();
+	                {
+	                    // A process that has already ended or is not ours is left as it is.
+	                    try
+	                    {
+	                        process.Kill();
+	                    }
+	                    catch { }
+	                }
 	            }
 	        }
 	        else

@@ -123,10 +123,10 @@ namespace QuadeRio
         public void MakeTreeViewMenu(FolderInfo folderInfo, PersonalStorage pst, TreeNodeCollection node, int nodepos)
         {
             int i = 0;
-            // Counts the existing child nodes, up to 30. The first missing index throws, and
-            // nodepos becomes the last existing index. With three nodes, node[3] throws and
-            // nodepos becomes 2. If all 30 exist, nodepos keeps its passed value.
-            while (i < 30) //TreeView Node Max Posibale Count
+            // Counts the existing child nodes. The first missing index throws, and nodepos
+            // becomes the last existing index. With three nodes, node[3] throws and nodepos
+            // becomes 2.
+            while (i <= node.Count)
             {
                 try
                 {
@@ -136,7 +136,7 @@ namespace QuadeRio
                 catch
                 {
                     nodepos = i - 1;
-                    i = 100; // end loop
+                    i = node.Count + 1; // end loop
                 }
 
             }
@@ -155,17 +155,19 @@ namespace QuadeRio
             AddNode(mtvm_LastFolder, node[nodepos].Nodes, folder_display_single_name, folderInfo); // Add Single Folder
             if (folderInfo.HasSubFolders)
             {
-                DisplayFolderName = folderInfo.DisplayName;
-                // A folder named "ROOT" passes an empty parent name to its subfolders.
-                if (DisplayFolderName == "ROOT") DisplayFolderName = "";
                 foreach (FolderInfo folderInfo2 in folderInfo.GetSubFolders())
                 {
+                    // Set again for each subfolder, since the recursion changes it.
+                    DisplayFolderName = folderInfo.DisplayName;
+                    // A folder named "ROOT" passes an empty parent name to its subfolders.
+                    if (DisplayFolderName == "ROOT") DisplayFolderName = "";
                     MakeTreeViewMenu(folderInfo2, pst, node[nodepos].Nodes, nodepos); //get item PST folders
                 }
             }
             else
             {
-                // A folder with no subfolders clears the name, so later siblings start from empty.
+                // A folder with no subfolders clears the name; its parent sets it again for the
+                // next sibling.
                 DisplayFolderName = string.Empty;
             }
         }
@@ -332,9 +334,10 @@ namespace QuadeRio
                 #endregion
 
                 ESC_btn.Visible = true;
-                // The same field now holds the thread that hides the ESC button.
-                SearchingThread = new System.Threading.Thread(new ThreadStart(RemoveESCButtonAndChangeCursorIcon));
-                SearchingThread.Start();
+                // The thread that hides the ESC button is kept apart from SearchingThread, which
+                // still holds a running reopen for the abort above.
+                Thread thRemoveESCButton = new System.Threading.Thread(new ThreadStart(RemoveESCButtonAndChangeCursorIcon));
+                thRemoveESCButton.Start();
                 return;
 
             }

@@ -124,17 +124,55 @@ namespace QuadeRio.Tests
             }
         }
 
+        /// <summary>A contact whose name is not ASCII.</summary>
+        const string AccentedVCard = "BEGIN:VCARD\r\nVERSION:3.0\r\nN:\u00d8deg\u00e5rd;Zo\u00eb\r\nFN:Zo\u00eb \u00d8deg\u00e5rd\r\n" +
+            "EMAIL;TYPE=INTERNET:zoe@example.com\r\nEND:VCARD\r\n";
+
         [Fact]
-        public void ClickingAVCardFileListsItsContacts()
+        public void ClickingTheMailboxAgainDuringItsLabelSearchRestartsItAndFindsLabelsPastLongMessages()
         {
+            // A first message longer than 1000 bytes, then so many labelled messages that the
+            // search is still running at the third click.
+            string strMbox = Samples.Mbox.Substring(0, Samples.Mbox.IndexOf("First body")) + new string('x', 1500) + "\n\n"
+                + string.Concat(Enumerable.Repeat("From erin@example.com Wed Jan  8 12:00:00 2020\nFrom: Erin <erin@example.com>\n"
+                + "Subject: Home\nX-EntityID: Home \"value\"\n\nBody\n\n", 20000));
+            string strFolder = Samples.Folder(Path.Combine("sub", "Sent.mbox"));
+            File.WriteAllText(Path.Combine(strFolder, "Inbox.mbox"), strMbox);
             Ui.Answering("Yes");
-            using (Wizard frmWizard = BrowseAndClick(Samples.Folder("contacts.vcf"), "contacts.vcf"))
+            using (Wizard frmWizard = BrowseAndClick(strFolder, "Inbox.mbox"))
             {
-                DataGridView dgvGrid = Ui.Get<DataGridView>(frmWizard, "c83c17540ddb1b95956466b935e93fffb");
-                Ui.WaitFor(() => dgvGrid.Columns.Contains("DisplayName") && Column(dgvGrid, "DisplayName").Length == 2);
-                Assert.Equal(new[] { "Grace Green", "Henry Hill" }, Column(dgvGrid, "DisplayName"));
-                Assert.Equal(new[] { "grace@example.com", "henry@example.com" }, Column(dgvGrid, "Email"));
+                TreeNode nodeRoot = Ui.Get<TreeView>(frmWizard, "cb6c0979f1221d17573b7f9f4eec42fa3").Nodes[0];
+                TreeNode nodeMailbox = nodeRoot.Nodes.Cast<TreeNode>().Single(n => n.Text == "Inbox.mbox");
+                System.Threading.Thread thFirst = Ui.Get<System.Threading.Thread>(frmWizard, "SearchingThread");
+                Ui.WaitFor(() => nodeMailbox.Nodes.Count == 3);
+                Assert.Equal(new[] { "Work", "Family", "Home" }, nodeMailbox.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Click(frmWizard, nodeRoot.Nodes.Cast<TreeNode>().Single(n => n.Text == "sub"));
+                Click(frmWizard, nodeMailbox);
+                // The first search is stopped, not left running beside the new one.
+                Ui.WaitFor(() => !thFirst.IsAlive, 3);
+                Ui.Call(frmWizard, "btnConfirm_Click", null, EventArgs.Empty);
+                Ui.WaitFor(() => !Ui.Get<System.Threading.Thread>(frmWizard, "SearchingThread").IsAlive);
                 frmWizard.Close();
+            }
+        }
+
+        [Fact]
+        public void ClickingAVCardFileOrItsFolderListsItsContacts()
+        {
+            string strFolder = Samples.Folder("contacts.vcf", Path.Combine("sub", "more.vcf"));
+            File.AppendAllText(Path.Combine(strFolder, "contacts.vcf"), AccentedVCard);
+            File.AppendAllText(Path.Combine(strFolder, "sub", "more.vcf"), AccentedVCard);
+            foreach (string strNode in new[] { "contacts.vcf", "sub" })
+            {
+                Ui.Answering("Yes");
+                using (Wizard frmWizard = BrowseAndClick(strFolder, strNode))
+                {
+                    DataGridView dgvGrid = Ui.Get<DataGridView>(frmWizard, "c83c17540ddb1b95956466b935e93fffb");
+                    Ui.WaitFor(() => dgvGrid.Columns.Contains("DisplayName") && Column(dgvGrid, "DisplayName").Length == 3);
+                    Assert.Equal(new[] { "Grace Green", "Henry Hill", "Zo\u00eb \u00d8deg\u00e5rd" }, Column(dgvGrid, "DisplayName"));
+                    Assert.Equal(new[] { "grace@example.com", "henry@example.com", "zoe@example.com" }, Column(dgvGrid, "Email"));
+                    frmWizard.Close();
+                }
             }
         }
 
@@ -165,6 +203,8 @@ namespace QuadeRio.Tests
                 Aspose.Email.Storage.Pst.FolderInfo fldInbox = pst.CreatePredefinedFolder("Inbox", Aspose.Email.Storage.Pst.StandardIpmFolder.Inbox);
                 fldInbox.AddMessage(Aspose.Email.Mapi.MapiMessage.FromMailMessage(Aspose.Email.MailMessage.Load(Path.Combine(strFolder, "Single.eml"))));
                 fldInbox.AddSubFolder("Old");
+                // A folder with no name is shown under its parent's name.
+                fldInbox.AddSubFolder("");
             }
             Ui.Answering("Yes");
             using (Wizard frmWizard = BrowseAndClick(strFolder, "Archive.pst"))
@@ -172,7 +212,7 @@ namespace QuadeRio.Tests
                 TreeNode nodePst = Ui.Get<TreeView>(frmWizard, "cb6c0979f1221d17573b7f9f4eec42fa3").Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Archive.pst");
                 Ui.WaitFor(() => nodePst.Nodes.Count > 0);
                 Assert.Equal(new[] { "Inbox (1)" }, nodePst.Nodes.Cast<TreeNode>().Select(n => n.Text));
-                Assert.Equal(new[] { "Old (0)" }, nodePst.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(new[] { "Old (0)", "Inbox (0)" }, nodePst.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
                 frmWizard.Close();
             }
         }
