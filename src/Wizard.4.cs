@@ -400,10 +400,9 @@ namespace QuadeRio
                                                     fromIndex = 0;
                                                 }
                                             }
-                                            // Encoding.ASCII writes every character above 127 as
-                                            // '?', so non-ASCII text in the rewritten message does
-                                            // not survive the reload.
-                                            File.WriteAllBytes(m_TempFileName, Encoding.ASCII.GetBytes(bufferstring));
+                                            // Written back as UTF-8, as it was read, so non-ASCII
+                                            // text in the rewritten message survives the reload.
+                                            File.WriteAllBytes(m_TempFileName, Encoding.UTF8.GetBytes(bufferstring));
                                             message = Aspose.Email.MailMessage.Load(m_TempFileName);
                                             // Attachments are added after the load, and only from
                                             // files that exist when this runs.

@@ -195,6 +195,26 @@ namespace QuadeRio.Tests
         }
 
         [Fact]
+        public void ThePreviewKeepsNonAsciiText()
+        {
+            string strFolder = Samples.Folder();
+            File.WriteAllText(Path.Combine(strFolder, "Inbox.mbox"), "From zoe@example.com Mon Jan  6 10:00:00 2020\n" +
+                "From: Zoe <zoe@example.com>\nTo: Bob <bob@example.com>\nSubject: Gr\u00fc\u00dfe aus \u00c5rhus\nMIME-Version: 1.0\n" +
+                "Content-Type: text/plain; charset=windows-1251\n\nBody\n\n");
+            Ui.Answering("Yes");
+            using (Wizard frmWizard = BrowseAndClick(strFolder, "Inbox.mbox"))
+            {
+                DataGridView dgvGrid = Ui.Get<DataGridView>(frmWizard, "c83c17540ddb1b95956466b935e93fffb");
+                Ui.WaitFor(() => dgvGrid.Columns.Contains("Subject") && Column(dgvGrid, "Subject").Length == 1);
+                Ui.Call(frmWizard, "OnRowClicked", dgvGrid, new DataGridViewCellEventArgs(0, 0));
+                TextBox txtSubject = Ui.Get<TextBox>(frmWizard, "cd1612d889e2178260f89e019a63df3c2");
+                Ui.WaitFor(() => txtSubject.Text.StartsWith("Gr"));
+                Assert.Equal("Gr\u00fc\u00dfe aus \u00c5rhus", txtSubject.Text);
+                frmWizard.Close();
+            }
+        }
+
+        [Fact]
         public void ClickingAPstShowsItsFoldersWithCounts()
         {
             string strFolder = Samples.Folder();
