@@ -31,19 +31,17 @@ namespace QuadeRio
 	            // started.
 	            foreach (Process process in Process.GetProcesses())
 	            {
+	                // A process that has ended meanwhile, or is not ours, is left as it is.
+	                try
+	                {
 	                // The name is lowercased before Contains, so matching ignores the process
 	                // name's case as long as the looked-up text is lowercase.
 	                string processName = process.ProcessName.ToLower();
 	                if (processName.Contains(
 	                    A.c2d380f1e8563c3df441ae73455bc91f6.c19edea372b3fb8b09fa0645010dd2c1b(14627)))
-	                {
-	                    // A process that has already ended or is not ours is left as it is.
-	                    try
-	                    {
-	                        process.Kill();
-	                    }
-	                    catch { }
+	                    process.Kill();
 	                }
+	                catch { }
 	            }
 	        }
 	        else
