@@ -1896,9 +1896,10 @@ namespace QuadeRio
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                // The rest of the mailbox is not read; the run names it.
+                lstNotConverted.Add(strTreePath + " : " + ex.Message);
             }
         }
 

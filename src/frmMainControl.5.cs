@@ -1272,11 +1272,11 @@ printer.FormattingFlags = MessageFormattingFlags.None;
 	}
 
 }
-catch
-{ }
+catch (Exception ex)
+{ lstNotConverted.Add(strTreePath + " : " + ex.Message); }
 }
-catch
-{ }
+catch (Exception ex)
+{ lstNotConverted.Add(strTreePath + " : " + ex.Message); }
 }
 
 }
