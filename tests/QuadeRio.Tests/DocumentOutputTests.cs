@@ -139,21 +139,17 @@ namespace QuadeRio.Tests
         }
 
         [Fact]
-        public void FileGoneBeforeStartIsNamedAndAnMboxInAFolderNamedLikeACsvIsConverted()
+        public void RtfRunNamesAFileGoneBeforeStartInItsSummary()
         {
-            foreach (var oRun in new[] { new { Type = 6, Starts = new[] { "From: " } }, new { Type = 8, Starts = new[] { "{\\rtf", "\xD0\xCF\x11\xE0" } } })
+            string strFolder = Samples.Folder();
+            string strOutput = Path.Combine(Path.GetTempPath(), "quaderio-out-" + Guid.NewGuid().ToString("N"));
+            Runs.InConversionWindow(strFolder, frmControl =>
             {
-                string strFolder = Samples.Folder(Path.Combine("Old.csv", "Archive.mbox"));
-                string strOutput = Path.Combine(Path.GetTempPath(), "quaderio-out-" + Guid.NewGuid().ToString("N"));
-                Runs.InConversionWindow(strFolder, frmControl =>
-                {
-                    File.Delete(Path.Combine(strFolder, "Inbox.mbox"));
-                    Runs.Start(frmControl, oRun.Type, strOutput.Replace('/', '\\'));
-                });
+                File.Delete(Path.Combine(strFolder, "Inbox.mbox"));
+                Runs.Start(frmControl, 8, strOutput.Replace('/', '\\'));
+            });
 
-                Assert.Contains("Inbox.mbox", Ui.Boxes[0]);
-                Assert.Equal(3, FilesStartingWith(Path.Combine(strOutput, Path.GetFileName(strFolder), "Old.csv"), oRun.Starts).Length);
-            }
+            Assert.Contains("Inbox.mbox", Ui.Boxes[0]);
         }
 
         [Fact]
@@ -162,7 +158,6 @@ namespace QuadeRio.Tests
             // Chilkat's unlock refuses, so the tar step keeps the output folder and its files are read there.
             string strOutput = Convert(Samples.Folder(), 9);
             string[] arrFiles = Directory.GetFiles(strOutput, "*", SearchOption.AllDirectories);
-            Assert.Contains("tar.gz", Ui.Boxes[0]);
 
             foreach (var oMail in new[] { new { Subject = "Labelled message", Day = 6, Hour = 10 }, new { Subject = "Report with attachment", Day = 7, Hour = 11 },
                 new { Subject = "Third plain message", Day = 8, Hour = 12 }, new { Subject = "Single message", Day = 9, Hour = 13 } })

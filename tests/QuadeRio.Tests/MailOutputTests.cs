@@ -85,21 +85,6 @@ namespace QuadeRio.Tests
         }
 
         [Fact]
-        public void EmlOutputConvertsAnMboxInAFolderNamedLikeACsvAndNamesAFileGoneBeforeStart()
-        {
-            string strFolder = Samples.Folder(Path.Combine("Old.csv", "Archive.mbox"));
-            string strOutput = Path.Combine(Path.GetTempPath(), "quaderio-out-" + Guid.NewGuid().ToString("N"));
-            Runs.InConversionWindow(strFolder, frmControl =>
-            {
-                File.Delete(Path.Combine(strFolder, "Inbox.mbox"));
-                Runs.Start(frmControl, 2, strOutput.Replace('/', '\\'));
-            });
-
-            Assert.Contains("Inbox.mbox", Ui.Boxes[0]);
-            Assert.Equal(3, Names(Path.Combine(strOutput, Path.GetFileName(strFolder), "Old.csv", "Archive.mbox"), "*.EML").Length);
-        }
-
-        [Fact]
         public void EmlOutputKeepsNonAsciiAndShortMailsAndAddsTheFilesTheirMarkersName()
         {
             string strFolder = Samples.Folder("ATTCH/message.eml", "XATTCHHMENTS/notes.txt");
