@@ -67,6 +67,8 @@ namespace QuadeRio.Tests
             Answer = strAnswer;
             lock (Boxes)
                 Boxes.Clear();
+            // A timer ticks on the thread that last started it, and tests may run on other threads.
+            tmrAnswer.Stop();
             tmrAnswer.Start();
         }
 

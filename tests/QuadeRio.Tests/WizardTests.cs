@@ -100,8 +100,14 @@ namespace QuadeRio.Tests
             Ui.WaitFor(() => nodeMailbox.Nodes.Count == 2 && !Ui.Get<System.Threading.Thread>(frmWizard, "SearchingThread").IsAlive);
             Click(frmWizard, nodeMailbox);
             DataGridView dgvGrid = Ui.Get<DataGridView>(frmWizard, "c83c17540ddb1b95956466b935e93fffb");
-            Ui.WaitFor(() => dgvGrid.Columns.Contains("Subject") && Column(dgvGrid, "Subject").Length == 3);
+            Ui.WaitFor(() => dgvGrid.Columns.Contains("Subject") && Column(dgvGrid, "Subject").Length == 3 && !Reading(frmWizard));
             return frmWizard;
+        }
+
+        /// <summary>A row clicked while the mailbox is still being read is refused with a box.</summary>
+        static bool Reading(Wizard frmWizard)
+        {
+            return Ui.Get<System.Threading.Thread>(frmWizard, "m_ConvertThread").IsAlive;
         }
 
         static string[] Column(DataGridView dgvGrid, string strColumn)
@@ -205,7 +211,7 @@ namespace QuadeRio.Tests
             using (Wizard frmWizard = BrowseAndClick(strFolder, "Inbox.mbox"))
             {
                 DataGridView dgvGrid = Ui.Get<DataGridView>(frmWizard, "c83c17540ddb1b95956466b935e93fffb");
-                Ui.WaitFor(() => dgvGrid.Columns.Contains("Subject") && Column(dgvGrid, "Subject").Length == 1);
+                Ui.WaitFor(() => dgvGrid.Columns.Contains("Subject") && Column(dgvGrid, "Subject").Length == 1 && !Reading(frmWizard));
                 Ui.Call(frmWizard, "OnRowClicked", dgvGrid, new DataGridViewCellEventArgs(0, 0));
                 TextBox txtSubject = Ui.Get<TextBox>(frmWizard, "cd1612d889e2178260f89e019a63df3c2");
                 Ui.WaitFor(() => txtSubject.Text.StartsWith("Gr"));
