@@ -331,8 +331,7 @@ namespace QuadeRio
                     strMsg = "Process completed.";
 
                 strMsg = strMsg + "\n\nOutput Directory: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (lstNotConverted.Count > 0)
-                    strMsg = strMsg + "\n\nNot converted:\n" + string.Join("\n", lstNotConverted.ToArray());
+                strMsg = strMsg + NotConvertedText("\n\n", "\n");
 
                 string OutPutPath = ce871f348bf70fed79fdcae045246e7ae.Text;
 
@@ -627,8 +626,7 @@ namespace QuadeRio
                     strMsg = "Process completed.";
 
                 strMsg = strMsg + "\n\nOutput Directory: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (lstNotConverted.Count > 0)
-                    strMsg = strMsg + "\n\nNot converted:\n" + string.Join("\n", lstNotConverted.ToArray());
+                strMsg = strMsg + NotConvertedText("\n\n", "\n");
 
                 string OutPutPath = ce871f348bf70fed79fdcae045246e7ae.Text;
 
@@ -909,8 +907,7 @@ namespace QuadeRio
                     strMsg = "Process completed.";
 
                 strMsg = strMsg + "\n\nOutput Directory: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (lstNotConverted.Count > 0)
-                    strMsg = strMsg + "\n\nNot converted:\n" + string.Join("\n", lstNotConverted.ToArray());
+                strMsg = strMsg + NotConvertedText("\n\n", "\n");
 
                 string OutPutPath = ce871f348bf70fed79fdcae045246e7ae.Text;
 

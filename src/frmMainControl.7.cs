@@ -310,8 +310,7 @@ namespace QuadeRio
                 else
                     strMessaage = "Conversion has been Completed!" + Environment.NewLine;
                 strMessaage = strMessaage + " Converted File Path: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (lstNotConverted.Count > 0)
-                    strMessaage = strMessaage + Environment.NewLine + " Not converted:" + Environment.NewLine + " " + string.Join(Environment.NewLine + " ", lstNotConverted.ToArray());
+                strMessaage = strMessaage + NotConvertedText(Environment.NewLine + " ", Environment.NewLine + " ");
                 String strcstPath = ce871f348bf70fed79fdcae045246e7ae.Text;
                 
                 // fnc__50_f1_WriteFiles runs before any message box is shown. The summary dialogs
@@ -597,8 +596,7 @@ namespace QuadeRio
                 // The message shows the output root path even after that folder has been replaced
                 // by the archive.
                 strMessaage = strMessaage + " Converted File Path: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (lstNotConverted.Count > 0)
-                    strMessaage = strMessaage + Environment.NewLine + " Not converted:" + Environment.NewLine + " " + string.Join(Environment.NewLine + " ", lstNotConverted.ToArray());
+                strMessaage = strMessaage + NotConvertedText(Environment.NewLine + " ", Environment.NewLine + " ");
                 if (!blTarWritten)
                     strMessaage = strMessaage + Environment.NewLine + " The tar.gz archive could not be created; the files stay in the folder.";
                 
@@ -912,8 +910,7 @@ namespace QuadeRio
                 else
                     strMessaage = "Conversion has been Completed!" + Environment.NewLine;
                 strMessaage = strMessaage + " Converted File Path: " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (lstNotConverted.Count > 0)
-                    strMessaage = strMessaage + Environment.NewLine + " Not converted:" + Environment.NewLine + " " + string.Join(Environment.NewLine + " ", lstNotConverted.ToArray());
+                strMessaage = strMessaage + NotConvertedText(Environment.NewLine + " ", Environment.NewLine + " ");
                 String strcstPath = ce871f348bf70fed79fdcae045246e7ae.Text;
 
                 fnc__50_f1_WriteFiles();

@@ -387,8 +387,7 @@ namespace QuadeRio
                 else strMessage = "Portable Email Files Format Creation has been Completed Successfully.";
 
                 strMessage = strMessage + "\n" + "Please check the created directory in " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (lstNotConverted.Count > 0)
-                    strMessage = strMessage + "\n\nNot converted:\n" + string.Join("\n", lstNotConverted.ToArray());
+                strMessage = strMessage + NotConvertedText("\n\n", "\n");
                 string strFolderDestination = ce871f348bf70fed79fdcae045246e7ae.Text;
                 c11a7366068d1f92dd0b34889d1de00ea();
 
@@ -626,8 +625,7 @@ namespace QuadeRio
                 else strMessage = "Portable Email Files Format Creation has been Completed Successfully.";
 
                 strMessage = strMessage + "\n" + "Please check the created directory in " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (lstNotConverted.Count > 0)
-                    strMessage = strMessage + "\n\nNot converted:\n" + string.Join("\n", lstNotConverted.ToArray());
+                strMessage = strMessage + NotConvertedText("\n\n", "\n");
                 string strFolderDestination = ce871f348bf70fed79fdcae045246e7ae.Text;
                 c11a7366068d1f92dd0b34889d1de00ea();
 
@@ -920,8 +918,7 @@ namespace QuadeRio
                 else strMessage = "Portable Email Files Format Creation has been Completed Successfully.";
 
                 strMessage = strMessage + "\n" + "Please check the created directory in " + ce871f348bf70fed79fdcae045246e7ae.Text.Trim();
-                if (lstNotConverted.Count > 0)
-                    strMessage = strMessage + "\n\nNot converted:\n" + string.Join("\n", lstNotConverted.ToArray());
+                strMessage = strMessage + NotConvertedText("\n\n", "\n");
                 string strFolderDestination = ce871f348bf70fed79fdcae045246e7ae.Text;
                 c11a7366068d1f92dd0b34889d1de00ea();
 

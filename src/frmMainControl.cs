@@ -24,6 +24,15 @@ namespace QuadeRio
         int DemoTotalMailExported;
         // The files and contacts the run could not convert, named in its log and summary.
         List<string> lstNotConverted = new List<string>();
+
+        // The summary's part that names lstNotConverted: the heading after strHead, each entry
+        // after strBreak. Empty when everything was converted.
+        string NotConvertedText(string strHead, string strBreak)
+        {
+            if (lstNotConverted.Count == 0)
+                return string.Empty;
+            return strHead + "Not converted:" + strBreak + string.Join(strBreak, lstNotConverted.ToArray());
+        }
         private MboxrdStorageWriter writer;
         UseOffice useOffice = null;
         
@@ -665,9 +674,7 @@ namespace QuadeRio
                     msg1 = msg1 + Environment.NewLine
                         + "File saved as : " + txtTargetFolder.Text.Trim();
 
-                    if (lstNotConverted.Count > 0)
-                        msg1 = msg1 + Environment.NewLine + Environment.NewLine + "Not converted :"
-                            + Environment.NewLine + string.Join(Environment.NewLine, lstNotConverted.ToArray());
+                    msg1 = msg1 + NotConvertedText(Environment.NewLine + Environment.NewLine, Environment.NewLine);
 
                     string strWorking_EnvironmentFolder = string.Empty;
                     // This keeps the target path up to and including its last backslash, so
